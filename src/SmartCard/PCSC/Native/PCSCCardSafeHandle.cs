@@ -1,0 +1,39 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SmartCard.PCSC.Native
+{
+	/// <summary>
+	/// Wraps a card handle; the disposition defaults to powering the card down.
+	/// </summary>
+	public class PCSCCardSafeHandle : SafeHandle
+	{
+		private SCARDDISPOSITION _dispostion = SCARDDISPOSITION.UNPOWER_CARD;
+
+		public PCSCCardSafeHandle(IntPtr handle, bool ownsHandle) : base(handle, ownsHandle)
+		{
+			base.handle = handle;
+		}
+		public override bool IsInvalid
+		{
+			get { return handle == IntPtr.Zero; }
+		}
+
+		public SCARDDISPOSITION Disposition
+		{
+			get { return _dispostion; }
+			set { _dispostion = value; }
+		}
+
+		protected override bool ReleaseHandle()
+		{
+			// Releasing does nothing with the handle and always reports success.
+			return true;
+		}
+
+		public IntPtr Handle
+		{
+			get { return handle; }
+		}
+	}
+}
