@@ -164,7 +164,7 @@ namespace QuanoVex
         /// <param name="value">Значение.</param>
         public void Add(byte value)
         {
-            _inner.Add(value);
+            _inner = _inner.Add(value);
         }
 
         /// <summary>

@@ -9,13 +9,6 @@ namespace SmartCard.PCSC.Native
 
     #endregion
     /// <summary>
-    /// State of reader has been changed
-    /// </summary>
-    /// <param name="sender">Event sender object</param>
-    /// <param name="e">Event arguments</param>
-    public delegate void SCardReaderStateChangedDelegate(object sender, SCardReaderStateChangedArg e);
-
-    /// <summary>
     /// PCSC card
     /// </summary>
     public class PCSCCard : ISCard2, ISCard
