@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NKM;
 using QuanoVex;
 using QuanoVex.Performance;
 using System.IO.Ports;
@@ -355,7 +354,7 @@ namespace privedex
 
                             if (CheckStatus)
                             {
-                                NKMCommand cmd = ExecuteCommand(NKM.NKMCommandType.STATUS, (CByte)0x00, 25000, CheckIsReady);
+                                NKMCommand cmd = ExecuteCommand(NKMCommandType.STATUS, (CByte)0x00, 25000, CheckIsReady);
 
                                 if (cmd.ResponceCode != 0x00)
                                 {

@@ -71,6 +71,11 @@ namespace privedex
         STATUS = 0x32,                  // 50
 
         /// <summary>
+        /// Returns the navigation receiver configuration; the serial number is at [8, 4]
+        /// </summary>
+        GET_CONF = 0x62,                // 98
+
+        /// <summary>
         /// Get activation data (i.e., what is the state of activation, if the unit has been activated, etc.)
         /// </summary>
         ACTIVATION_DATA_NKM = 0x33,     // 51

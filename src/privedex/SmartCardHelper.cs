@@ -357,13 +357,13 @@ namespace privedex
                 card.ExecuteAPDU((CByte)"00200000", data, out answer, 0, 0x9000, 0xFFFF);
                 return answer;
             }
-            catch (NKMCardException ex)
+            catch (NORBELIOCardException ex)
             {
                 // SW 63Cx means a wrong PIN, where x is the number of tries left. For example,
                 // 63C2 reports 2 tries remaining.
                 if ((ex.SW & 0xFFF0) == 0x63C0)
                 {
-                    throw new NKMCardException(string.Format("Неверный ПИН-код. Осталось попыток: {0:D}", ex.SW & 0x0F));
+                    throw new NORBELIOCardException(string.Format("Неверный ПИН-код. Осталось попыток: {0:D}", ex.SW & 0x0F));
                 }
                 throw;
             }
@@ -477,7 +477,7 @@ namespace privedex
         /// </summary>
         public static bool ThrowSW(this IAPDUAnswer ans, string message)
         {
-            throw new NKMCardException(message) { SW = ans.GetSW() };
+            throw new NORBELIOCardException(message) { SW = ans.GetSW() };
         }
     }
 }

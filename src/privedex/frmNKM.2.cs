@@ -1,8 +1,4 @@
-using DevExpress.XtraSplashScreen;
-using NKM.Interfaces;
-using NKMBaseClasses;
 using QuanoVex;
-using NKMMessageObjects;
 using BraveVia;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using System;
 using System.Data;
-using System.Data.Linq;
 using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using System.Security.Cryptography.X509Certificates;
 using QuanoVex;
 using System.Security.Cryptography;
@@ -68,7 +66,7 @@ namespace privedex
             	{
             		// A fresh result object is made for each run, so fields left null or empty
             		// mean that no earlier step set them; the status block below depends on this.
-            		_nkm_results = new NKM.Interfaces.NKMTestResults();
+            		_nkm_results = new NKMTestResults();
             		_nkm_results.LastException = "";
             		_nkm_results.InterfaceDeviceSerialNumber = device.SerialNumber;
             		
@@ -269,7 +267,7 @@ namespace privedex
                             }
                             else
                             {
-                                X509Certificate2 cert = new X509Certificate2(command.ResponceData);
+                                X509Certificate2 cert = new X509Certificate2((byte[])command.ResponceData);
                                 // Compared with the fixed serial as uppercase hex with spaces
                                 // trimmed.
                                 string strCertCA = cert.SerialNumber.ToUpper().Trim(new char[] { ' ' });
@@ -309,7 +307,7 @@ namespace privedex
                                     }
                                     else
                                     {
-                                        cert = new X509Certificate2(command.ResponceData);
+                                        cert = new X509Certificate2((byte[])command.ResponceData);
 
                                         var extensions = cert.Extensions.OfType<X509Extension>().Where(ext => ext.Oid.Value == "2.5.29.35");
                                         // With no such extension, CertificatesResult is left
