@@ -77,10 +77,6 @@ namespace DevExpress.XtraReports.UI
     {
     }
 
-    public class ReportHeaderBand : Band
-    {
-    }
-
     /// <summary>
     /// Printed once for every row of the report's data source.
     /// </summary>
@@ -107,29 +103,32 @@ namespace DevExpress.XtraReports.UI
         }
     }
 
-    public class XRControlCollection : IEnumerable
+    /// <summary>
+    /// The controls or bands of an element; each added one gets the element as its Parent.
+    /// </summary>
+    public class XRCollection<T> : IEnumerable where T : XRControl
     {
-        private readonly List<XRControl> _items = new List<XRControl>();
+        private readonly List<T> _items = new List<T>();
         private readonly XRControl _owner;
 
-        internal XRControlCollection(XRControl owner)
+        internal XRCollection(XRControl owner)
         {
             _owner = owner;
         }
 
         public int Count { get { return _items.Count; } }
-        public XRControl this[int index] { get { return _items[index]; } }
+        public T this[int index] { get { return _items[index]; } }
 
-        public void Add(XRControl control)
+        public void Add(T item)
         {
-            control.Parent = _owner;
-            _items.Add(control);
+            item.Parent = _owner;
+            _items.Add(item);
         }
 
-        public void AddRange(XRControl[] controls)
+        public void AddRange(T[] items)
         {
-            foreach (var control in controls)
-                Add(control);
+            foreach (var item in items)
+                Add(item);
         }
 
         public IEnumerator GetEnumerator()
@@ -138,34 +137,17 @@ namespace DevExpress.XtraReports.UI
         }
     }
 
-    public class BandCollection : IEnumerable
+    public class XRControlCollection : XRCollection<XRControl>
     {
-        private readonly List<Band> _items = new List<Band>();
-        private readonly XRControl _owner;
-
-        internal BandCollection(XRControl owner)
+        internal XRControlCollection(XRControl owner) : base(owner)
         {
-            _owner = owner;
         }
+    }
 
-        public int Count { get { return _items.Count; } }
-        public Band this[int index] { get { return _items[index]; } }
-
-        public void Add(Band band)
+    public class BandCollection : XRCollection<Band>
+    {
+        internal BandCollection(XRControl owner) : base(owner)
         {
-            band.Parent = _owner;
-            _items.Add(band);
-        }
-
-        public void AddRange(Band[] bands)
-        {
-            foreach (var band in bands)
-                Add(band);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _items.GetEnumerator();
         }
     }
 
