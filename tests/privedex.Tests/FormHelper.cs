@@ -9,7 +9,12 @@ namespace privedex.Tests
     {
         public static T Field<T>(this object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+            for (var type = owner.GetType(); ; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
         }
     }
 }
