@@ -105,7 +105,8 @@ namespace privedex
                     device.Close();
                     BeginInvoke((Action)(() =>
                     {
-                        splash.Close();
+                        // Disposed, not closed: a Close while another dialog is modal is ignored.
+                        splash.Dispose();
                         _status_label.Text = "Устройство сопряжения: Ожидание...";
                         if (completed != null)
                             completed();

@@ -37,6 +37,17 @@ namespace privedex.Tests
             return device;
         }
 
+        /// <summary>
+        /// The tachograph card stand-in in vpcd's reader, once pcscd sees it there.
+        /// </summary>
+        public static StandIn Card(string arguments = "")
+        {
+            var card = new StandIn("tachograph-card/tachograph_card.py", arguments);
+            card._process.StandardOutput.ReadLine();
+            Thread.Sleep(1000);
+            return card;
+        }
+
         public string Port { get; private set; }
 
         /// <summary>
