@@ -51,6 +51,24 @@ namespace privedex.Tests
                 && this.Field<ComboBox>("_cb_type").Enabled));
         }
 
+        /// <summary>
+        /// Answers the next PIN dialog with the PIN, or cancels it when the PIN is null.
+        /// </summary>
+        public void AnswerPin(string pin)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<frmGetCardPIN>().FirstOrDefault();
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                dialog.Controls.OfType<TextBox>().First().Text = pin ?? "";
+                dialog.DialogResult = pin == null ? DialogResult.Cancel : DialogResult.OK;
+            };
+            timer.Start();
+        }
+
         public NKMTestResults Results
         {
             get { return this.Field<NKMTestResults>("_nkm_results"); }
@@ -59,11 +77,17 @@ namespace privedex.Tests
 
     public class NKMDiagnosticTests
     {
-        private static TestForm Diagnose(string arguments)
+        private static TestForm Diagnose(string arguments, string card = null)
         {
             using (StandIn.Device(arguments))
+            using (card == null ? null : StandIn.Card(card))
             {
                 var form = new TestForm();
+                if (card != null)
+                {
+                    form.Answer = DialogResult.Yes;
+                    form.AnswerPin("1234");
+                }
                 form.Run("button1");
                 Assert.Empty(form.Errors);
                 return form;
@@ -140,6 +164,28 @@ namespace privedex.Tests
                 Assert.Equal("Неисправность батареи резервного питания или кварца 32768", form.Row(5));
                 Assert.Equal(Color.Yellow, form.Box(5));
                 Assert.Equal(form.Row(5), form.Results.BatteryResult);
+            }
+        }
+    
+        [Fact]
+        public void CardInteractionWithAValidCard()
+        {
+            using (var form = Diagnose("", ""))
+            {
+                Assert.Equal("Норма", form.Row(6));
+                Assert.Equal(Color.Lime, form.Box(6));
+                Assert.Equal("Норма", form.Row(11));
+                Assert.Equal("Норма", form.Results.CardAuthentication);
+            }
+        }
+
+        [Fact]
+        public void CardRefusedByCheckCard()
+        {
+            using (var form = Diagnose("", "--broken-chain"))
+            {
+                Assert.Equal("Ошибка проверки карты! Выполните диагностику карты", form.Row(6));
+                Assert.Equal(Color.Yellow, form.Box(6));
             }
         }
     }
