@@ -13,6 +13,7 @@ namespace privedex
 {
     public partial class frmNKM : Form
     {
+        private const string NotRead = "Карта не прочитана: неверный ПИН-код или ошибка чтения";
         private static readonly string[] CardTypes = { "Карта водителя", "Карта мастерской", "Карта контролёра", "Карта предприятия" };
 
         /// <summary>
@@ -54,10 +55,16 @@ namespace privedex
                     _card_results = DiagnoseCard(card, valid);
                     bool typeKnown = card.CardType >= 1 && card.CardType <= 4;
                     show(0, typeKnown ? _card_results.CardType : _card_results.CardTypeResult, typeKnown ? Color.Lime : Color.Red);
+                    if (!valid)
+                    {
+                        for (int i = 1; i < rows.Length; i++)
+                            show(i, NotRead, Color.Red);
+                        return;
+                    }
                     show(1, _card_results.Validity, GetValidityError(card) == null ? Color.Lime : Color.Red);
                     bool chain = IsIssuedBy(card.Certificate, card.CACertificate);
                     show(2, chain ? "Норма" : "Цепочка сертификатов нарушена", chain ? Color.Lime : Color.Red);
-                    show(3, _card_results.FileStructure, valid ? Color.Lime : Color.Red);
+                    show(3, _card_results.FileStructure, Color.Lime);
                     if (card.Card == null)
                         card.Card = reader;
                 }
@@ -88,12 +95,12 @@ namespace privedex
                 CardTypeResult = card.CardType >= 1 && card.CardType <= 4 ? "Норма" : "Неизвестный тип карты: " + card.CardType,
                 ValidFrom = card.ValidFrom,
                 ValidTo = card.ValidTo,
-                Validity = GetValidityError(card) ?? "Действительна до " + card.ValidTo.ToString("dd.MM.yyyy"),
+                Validity = !valid ? NotRead : GetValidityError(card) ?? "Действительна до " + card.ValidTo.ToString("dd.MM.yyyy"),
                 RootCertificate = card.CACertificate != null ? card.CACertificate.Subject : null,
                 RootCertificateSN = card.CACertificate != null ? card.CACertificate.SerialNumber : null,
                 CardCertificate = card.Certificate != null ? card.Certificate.Subject : null,
                 CardCertificateSN = card.Certificate != null ? card.Certificate.SerialNumber : null,
-                FileStructure = valid ? "Норма" : "Ошибка чтения файлов карты",
+                FileStructure = valid ? "Норма" : NotRead,
                 DriverActivityData = card.DriverActivityData,
             };
             return results;

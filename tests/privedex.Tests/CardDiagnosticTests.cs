@@ -53,6 +53,17 @@ namespace privedex.Tests
         }
 
         [Fact]
+        public void WrongPin()
+        {
+            using (var form = Diagnose("", "0000"))
+            {
+                Assert.Equal("Карта водителя", form.Row(7));
+                Assert.Equal("Карта не прочитана: неверный ПИН-код или ошибка чтения", form.Row(8));
+                Assert.Equal(Color.Red, form.Box(10));
+            }
+        }
+
+        [Fact]
         public void CancelledPin()
         {
             using (var form = Diagnose("", null))

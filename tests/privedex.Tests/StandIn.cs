@@ -43,7 +43,11 @@ namespace privedex.Tests
         public static StandIn Card(string arguments = "")
         {
             var card = new StandIn("tachograph-card/tachograph_card.py", arguments);
-            card._process.StandardOutput.ReadLine();
+            if (!card._process.StandardOutput.ReadLineAsync().Wait(15000))
+            {
+                card.Dispose();
+                throw new TimeoutException("The card stand-in did not reach vpcd's reader.");
+            }
             Thread.Sleep(1000);
             return card;
         }
