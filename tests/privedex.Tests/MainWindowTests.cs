@@ -23,5 +23,30 @@ namespace privedex.Tests
                 Assert.Equal(Properties.Settings.Default.UserMesureCount, form.Field<NumericUpDown>("numCount").Value);
             }
         }
+    
+        [Fact]
+        public void TrueValuesAreSavedOnCloseAndLoadedAtStart()
+        {
+            var settings = Properties.Settings.Default;
+            decimal height = settings.UserHeight;
+            try
+            {
+                using (var form = new frmNKM())
+                {
+                    form.Show();
+                    form.Field<NumericUpDown>("numTrueH").Value = 250;
+                    form.Close();
+                }
+                settings.Reload();
+                Assert.Equal(250, settings.UserHeight);
+                using (var form = new frmNKM())
+                    Assert.Equal(250, form.Field<NumericUpDown>("numTrueH").Value);
+            }
+            finally
+            {
+                settings.UserHeight = height;
+                settings.Save();
+            }
+        }
     }
 }

@@ -69,6 +69,24 @@ namespace privedex.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Answers the next file dialog (Mono's own) with the path.
+        /// </summary>
+        public void AnswerFile(string path)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                dialog.Controls.OfType<ComboBox>().First(c => !c.Text.Contains("(*.")).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
+            timer.Start();
+        }
+
         public NKMTestResults Results
         {
             get { return this.Field<NKMTestResults>("_nkm_results"); }
