@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using QuanoVex;
-using SmartCard.PCSC.Native;
 using privedex.Properties;
 
 namespace privedex

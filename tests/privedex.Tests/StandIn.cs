@@ -48,8 +48,41 @@ namespace privedex.Tests
                 card.Dispose();
                 throw new TimeoutException("The card stand-in did not reach vpcd's reader.");
             }
-            Thread.Sleep(1000);
+            if (!ReaderHasCard(true))
+            {
+                card.Dispose();
+                throw new TimeoutException("pcscd does not see the card stand-in.");
+            }
+            card._card = true;
             return card;
+        }
+
+        private bool _card;
+
+        /// <summary>
+        /// Waits until pcscd sees a card in a reader, or none in any.
+        /// </summary>
+        private static bool ReaderHasCard(bool present)
+        {
+            var manager = new SmartCard.PCSC.Native.PCSCReadersManager();
+            try
+            {
+                for (int i = 0; i < 100; i++, Thread.Sleep(100))
+                {
+                    manager.EstablishContext(SmartCard.PCSC.READERSCONTEXTSCOPE.SCOPE_USER);
+                    bool any = false;
+                    foreach (SmartCard.PCSC.ISCard reader in manager)
+                        any |= (reader.GetState(false) & (uint)SmartCard.PCSC.SCARDREADERSTATE.STATE_PRESENT) != 0;
+                    if (any == present)
+                        return true;
+                }
+                return false;
+            }
+            finally
+            {
+                manager.ReleaseContext();
+            }
+
         }
 
         public string Port { get; private set; }
@@ -75,6 +108,8 @@ namespace privedex.Tests
             if (!_process.HasExited)
                 _process.Kill();
             _process.WaitForExit();
+            if (_card)
+                ReaderHasCard(false);
             if (Port != null && File.Exists(Port))
                 File.Delete(Port);
         }
