@@ -221,9 +221,20 @@ namespace privedex
 
         private void OnButton_ShowReport_Click(object sender, EventArgs e)
         {
-            ReportViewer viewer = (string)((Control)sender).Tag == "0"
-                ? new ReportViewer(new NKMDiagnoseRpt(), new List<NKMTestResults> { _nkm_results ?? new NKMTestResults() }) { Text = "Отчет - Результаты диагностики модуля НКМ" }
-                : new ReportViewer(new CardDiagnoseRpt(), new List<CardTestResults> { _card_results ?? new CardTestResults() }) { Text = "Отчет - Результаты диагностики карты" };
+            // Dated as the PDF export dates them; with no diagnostic yet, the results are empty.
+            ReportViewer viewer;
+            if ((string)((Control)sender).Tag == "0")
+            {
+                _nkm_results = _nkm_results ?? new NKMTestResults();
+                _nkm_results.ReportDate = DateTime.Now;
+                viewer = new ReportViewer(new NKMDiagnoseRpt(), new List<NKMTestResults> { _nkm_results }) { Text = "Отчет - Результаты диагностики модуля НКМ" };
+            }
+            else
+            {
+                _card_results = _card_results ?? new CardTestResults();
+                _card_results.ReportDate = DateTime.Now;
+                viewer = new ReportViewer(new CardDiagnoseRpt(), new List<CardTestResults> { _card_results }) { Text = "Отчет - Результаты диагностики карты" };
+            }
             using (viewer)
                 viewer.ShowDialog(this);
         }
