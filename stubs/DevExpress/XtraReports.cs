@@ -277,9 +277,7 @@ namespace DevExpress.XtraReports.UI
         {
             BeforeReportPrint();
             Pages.Clear();
-            var rows = DataSource is IEnumerable && !(DataSource is string)
-                ? ((IEnumerable)DataSource).Cast<object>().ToList()
-                : new List<object> { DataSource };
+            var rows = Rows(DataSource);
             if (rows.Count == 0)
                 rows.Add(null);
             var bands = Bands.Cast<Band>().ToList();
