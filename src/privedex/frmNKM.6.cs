@@ -50,10 +50,9 @@ namespace privedex
                         show(0, "Операция отменена!", Color.Yellow);
                         return;
                     }
-                    var reader = card.Card;
-                    bool valid = SmartCardHelper.GetIsCardValid(reader, ref card, 0, false, () => get_pin.Password);
+                    bool valid = SmartCardHelper.GetIsCardValid(card.Card, ref card, 0, false, () => get_pin.Password);
                     _card_results = DiagnoseCard(card, valid);
-                    bool typeKnown = card.CardType >= 1 && card.CardType <= 4;
+                    bool typeKnown = CardTypeName(card.CardType) != null;
                     show(0, typeKnown ? _card_results.CardType : _card_results.CardTypeResult, typeKnown ? Color.Lime : Color.Red);
                     if (!valid)
                     {
@@ -65,8 +64,6 @@ namespace privedex
                     bool chain = IsIssuedBy(card.Certificate, card.CACertificate);
                     show(2, chain ? "Норма" : "Цепочка сертификатов нарушена", chain ? Color.Lime : Color.Red);
                     show(3, _card_results.FileStructure, Color.Lime);
-                    if (card.Card == null)
-                        card.Card = reader;
                 }
                 catch (Exception ex)
                 {
@@ -87,12 +84,13 @@ namespace privedex
 
         private static CardTestResults DiagnoseCard(NKMCard card, bool valid)
         {
-            var results = new CardTestResults
+            string typeName = CardTypeName(card.CardType);
+            return new CardTestResults
             {
                 ReportDate = DateTime.Now,
                 SerialNumber = card.EF_Identification != null ? card.EF_Identification[1, 16].ToString(Encoding.ASCII) : null,
-                CardType = card.CardType >= 1 && card.CardType <= 4 ? CardTypes[card.CardType - 1] : card.CardType.ToString(),
-                CardTypeResult = card.CardType >= 1 && card.CardType <= 4 ? "Норма" : "Неизвестный тип карты: " + card.CardType,
+                CardType = typeName ?? card.CardType.ToString(),
+                CardTypeResult = typeName != null ? "Норма" : "Неизвестный тип карты: " + card.CardType,
                 ValidFrom = card.ValidFrom,
                 ValidTo = card.ValidTo,
                 Validity = !valid ? NotRead : GetValidityError(card) ?? "Действительна до " + card.ValidTo.ToString("dd.MM.yyyy"),
@@ -103,10 +101,31 @@ namespace privedex
                 FileStructure = valid ? "Норма" : NotRead,
                 DriverActivityData = card.DriverActivityData,
             };
-            return results;
+        }
+
+        /// <summary>
+        /// The name of card type 1 to 4; null for any other.
+        /// </summary>
+        private static string CardTypeName(byte type)
+        {
+            return type >= 1 && type <= CardTypes.Length ? CardTypes[type - 1] : null;
         }
 
         private void OnButton_StartNavAnalization(object sender, EventArgs e)
+        {
+            SetTrueValue();
+            if (SelectedDevice == null)
+            {
+                ReportError("Устройство сопряжения не найдено.", "Тестирование навигационного приемника");
+                return;
+            }
+            NavigationTest();
+        }
+
+        /// <summary>
+        /// The true point of the navigation test, from the numbers on its page.
+        /// </summary>
+        private void SetTrueValue()
         {
             _nav_true_value = new Coord
             {
@@ -115,12 +134,6 @@ namespace privedex
                 H = Convert.ToDouble(numTrueH.Value)
             };
             _nav_true_value.Transform();
-            if (SelectedDevice == null)
-            {
-                ReportError("Устройство сопряжения не найдено.", "Тестирование навигационного приемника");
-                return;
-            }
-            NavigationTest();
         }
 
         private void OnButton_StopNavAnalization(object sender, EventArgs e)
@@ -173,8 +186,7 @@ namespace privedex
                     SetControlValue(control, values[control.Name]);
                 coords.ForEach(c => c.Transform());
                 _coords = coords;
-                _nav_true_value = new Coord { B = (double)numTrueB.Value, L = (double)numTrueL.Value, H = (double)numTrueH.Value };
-                _nav_true_value.Transform();
+                SetTrueValue();
                 _btn_nav_save.Enabled = _btn_map.Enabled = true;
             }
             catch (Exception ex)

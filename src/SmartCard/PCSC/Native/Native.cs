@@ -194,12 +194,12 @@ namespace SmartCard.PCSC.Native
 
         public static int SCardGetStatusChange(PCSCReaderManagerSafeContext hContext, uint dwTimeout, [In, Out] SCARD_READERSTATE rgReaderStates, int cReaders)
         {
-            IntPtr reader = Marshal.AllocHGlobal(Text(rgReaderStates.szReader).Length + 1);
+            // The name ends in its terminating zero already.
+            byte[] name = Text(rgReaderStates.szReader);
+            IntPtr reader = Marshal.AllocHGlobal(name.Length);
             try
             {
-                byte[] name = Text(rgReaderStates.szReader);
                 Marshal.Copy(name, 0, reader, name.Length);
-                Marshal.WriteByte(reader, name.Length, 0);
                 var states = new[] { new READERSTATE {
                     szReader = reader, pvUserData = rgReaderStates.pvUserData,
                     dwCurrentState = Long(rgReaderStates.dwCurrentState), rgbAtr = new byte[33] } };
