@@ -24,20 +24,28 @@ namespace BraveVia
         /// </summary>
         public void SetDefaultValue()
         {
+            SetDefaultValue(Target, TargetProperty);
+        }
+
+        /// <summary>
+        /// Resets the named member of target, the destination of the copy that found no value.
+        /// </summary>
+        protected void SetDefaultValue(object target, string target_prop)
+        {
             try
             {
                 System.Reflection.PropertyInfo p_i = null;
-                object object_ref = Target;
+                object object_ref = target;
 
                 // For a dotted path, every segment but the last is read to reach the object that
                 // owns the final property; if any intermediate value is null, object_ref becomes
                 // null and the later set throws into the outer catch.
-                if (TargetProperty.Contains("."))
+                if (target_prop.Contains("."))
                 {
-                    string[] paths = TargetProperty.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] paths = target_prop.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                     if (paths != null && paths.Length > 0)
                     {
-                        Type type = Target.GetType();
+                        Type type = target.GetType();
                         System.Reflection.PropertyInfo[] properties = null;
 
                         for (int i = 0; i < paths.Length; i++)
@@ -70,7 +78,7 @@ namespace BraveVia
                 }
                 else
                 {
-                    p_i = Target.GetType().GetProperty(TargetProperty);
+                    p_i = target.GetType().GetProperty(target_prop);
                 }
 
                 // A converter supplies its own default and takes precedence; the type checks below
@@ -182,7 +190,7 @@ namespace BraveVia
                             // null, so every later segment is skipped and the final lookup keeps
                             // whatever was found before.
                             type = s_prop_info != null ? s_prop_info.PropertyType : (s_field_info != null ? s_field_info.FieldType : null);
-                            if (i < paths.Length - 1)
+                            if (i < paths.Length - 1 && s_o != null)
                             {
                                 s_o = s_prop_info != null ? s_prop_info.GetValue(s_o, null) : (s_field_info != null ? s_field_info.GetValue(s_o) : null);
                             }
@@ -249,7 +257,7 @@ namespace BraveVia
                             }
 
                             type = d_prop_info != null ? d_prop_info.PropertyType : (d_field_info != null ? d_field_info.FieldType : null);
-                            if (i < paths.Length - 1)
+                            if (i < paths.Length - 1 && d_o != null)
                             {
                                 d_o = d_prop_info != null ? d_prop_info.GetValue(d_o, null) : (d_field_info != null ? d_field_info.GetValue(d_o) : null);
                             }
@@ -261,6 +269,10 @@ namespace BraveVia
                     d_prop_info = d_o.GetType().GetProperty(d_prop, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty);
                     d_field_info = d_o.GetType().GetField(d_prop, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetField);
                 }
+
+                // A dotted path whose intermediate object is null has nothing to write to.
+                if (d_o == null)
+                    return;
 
                 // Without a converter, a property or field is set only when its declared type
                 // equals the runtime type of the value, or when it is a string, which receives
@@ -314,9 +326,9 @@ namespace BraveVia
             }
             else if (value_of_source_prop == null & d_o != null)
             {
-                // SetDefaultValue always resets Target by TargetProperty, even during
-                // UpdateSource, so a null target value clears the target rather than the source.
-                SetDefaultValue();   
+                // The destination of this copy is reset: Target in UpdateTarget, Source in
+                // UpdateSource.
+                SetDefaultValue(target, d_prop);   
             }
         }
 

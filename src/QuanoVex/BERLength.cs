@@ -22,7 +22,6 @@ namespace QuanoVex
 		{
 			if (index > raw_data.Length - 1)
 				throw new BERException("Неверные данные BER-TLV. Ошибка получение длины объекта. Неверная длина исходных данных.");
-			this._RawData = raw_data;
 			this._LengthByteCount = 1;
 			this._ObjectDataLength = 0;
 			// Bit 7 set means the long form.
@@ -35,10 +34,10 @@ namespace QuanoVex
 					switch (this.LengthByteCount)
 					{
 						// A count of 0 is the indefinite form; the length is taken by scanning for
-						// two zero bytes and adding 3.
+						// two zero bytes in a row and adding 3.
 						case 0:
 							this._ObjectDataLength = 0;
-							while ((raw_data[index + this._ObjectDataLength + 1] != 0) && (raw_data[index + this._ObjectDataLength + 2] != 0)) this._ObjectDataLength++;
+							while ((raw_data[index + this._ObjectDataLength + 1] != 0) || (raw_data[index + this._ObjectDataLength + 2] != 0)) this._ObjectDataLength++;
 							this._ObjectDataLength += 3;
 							break;
 						case 1:
@@ -71,7 +70,9 @@ namespace QuanoVex
 			{
 				this._ObjectDataLength = raw_data[index];
 			}
-			// On return index points at the first byte after the length field.
+			// RawValue holds the length field alone; on return index points at the first byte
+			// after it.
+			this._RawData = raw_data.GetRange(index, this.LengthByteCount);
 			index = index + this.LengthByteCount;
 		}
 
@@ -115,6 +116,7 @@ namespace QuanoVex
 				else if (value <= 127)
 				{
 					this._RawData = (CByte)new byte[] { (byte)value };
+					this._LengthByteCount = 1;
 					this._ObjectDataLength = value;
 					return;
 				}

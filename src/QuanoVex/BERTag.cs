@@ -140,9 +140,9 @@ namespace QuanoVex
                 }
                 else
                 {
-                    // Overwrites the whole first byte, class bits included; the next two lines put
-                    // them back.
-                    RawValue[0] = (byte)value.SetBitRange(0, 4, value);
+                    // Replaces the header with one byte, so a long form's trailing bytes go too; the
+                    // next two lines put the class bits back.
+                    RawValue = new CByte((byte)value.SetBitRange(0, 4, value));
                     IsConstructed = constructed;
                     Type = type;
                 }
@@ -156,14 +156,14 @@ namespace QuanoVex
                 // throws.
                 switch (RawValue.Length)
                 {
-                    case 8: return (ulong)(RawValue[0] << 24 | RawValue[1] << 16 | RawValue[2] << 8 | RawValue[3] |
-                                    RawValue[4] << 24 | RawValue[5] << 16 | RawValue[6] << 8 | RawValue[7]);
-                    case 7: return (ulong)(RawValue[0] << 16 | RawValue[1] << 8 | RawValue[2] |
-                                    RawValue[3] << 24 | RawValue[4] << 16 | RawValue[5] << 8 | RawValue[6]);
-                    case 6: return (ulong)(RawValue[0] << 8 | RawValue[1] |
-                                    RawValue[2] << 24 | RawValue[3] << 16 | RawValue[4] << 8 | RawValue[5]);
-                    case 5: return (ulong)(RawValue[0] | RawValue[1] << 24 | RawValue[2] << 16 | RawValue[3] << 8 | RawValue[4]);
-                    case 4: return (ulong)(RawValue[0] << 24 | RawValue[1] << 16 | RawValue[2] << 8 | RawValue[3]);
+                    case 8: return ((ulong)RawValue[0] << 56 | (ulong)RawValue[1] << 48 | (ulong)RawValue[2] << 40 | (ulong)RawValue[3] << 32 |
+                                    (ulong)RawValue[4] << 24 | (ulong)RawValue[5] << 16 | (ulong)RawValue[6] << 8 | RawValue[7]);
+                    case 7: return ((ulong)RawValue[0] << 48 | (ulong)RawValue[1] << 40 | (ulong)RawValue[2] << 32 |
+                                    (ulong)RawValue[3] << 24 | (ulong)RawValue[4] << 16 | (ulong)RawValue[5] << 8 | RawValue[6]);
+                    case 6: return ((ulong)RawValue[0] << 40 | (ulong)RawValue[1] << 32 |
+                                    (ulong)RawValue[2] << 24 | (ulong)RawValue[3] << 16 | (ulong)RawValue[4] << 8 | RawValue[5]);
+                    case 5: return ((ulong)RawValue[0] << 32 | (ulong)RawValue[1] << 24 | (ulong)RawValue[2] << 16 | (ulong)RawValue[3] << 8 | RawValue[4]);
+                    case 4: return ((ulong)RawValue[0] << 24 | (ulong)RawValue[1] << 16 | (ulong)RawValue[2] << 8 | RawValue[3]);
                     case 3: return (ulong)(RawValue[0] << 16 | RawValue[1] << 8 | RawValue[2]);
                     case 2: return (ulong)(RawValue[0] << 8 | RawValue[1]);
                     case 1: return (byte)RawValue[0];

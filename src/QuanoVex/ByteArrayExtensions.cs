@@ -62,6 +62,17 @@ namespace QuanoVex
             return result;
         }
 
+        /// <summary>
+        /// ORs byte by byte over the shorter length.
+        /// </summary>
+        public static byte[] Or(this byte[] a, byte[] b)
+        {
+            byte[] result = new byte[Math.Min(a.Length, b.Length)];
+            for (int i = 0; i < result.Length; i++)
+                result[i] = (byte)(a[i] | b[i]);
+            return result;
+        }
+
         public static string ToHexString(this byte[] array)
         {
             return BitConverter.ToString(array).Replace("-", "");

@@ -56,10 +56,12 @@ namespace QuanoVex
         /// <param name="value">Строчное представление.</param>
         public CByte(string value)
         {
-            // Null or empty input returns before the final guard and leaves the inner array null.
-            // Length, Count and ToList treat that as empty.
+            // Null or empty input gives an empty array.
             if (String.IsNullOrEmpty(value))
+            {
+                _inner = new byte[0];
                 return;
+            }
             // Prefixes are matched case-insensitively in this order: BER:, S:, BASE64:, then plain
             // hex. Anything else is taken as code page 1251 text. Text that is also valid hex,
             // such as "CAFE", is read as hex unless it is prefixed with S:.
@@ -206,8 +208,7 @@ namespace QuanoVex
         /// </summary>
         public static CByte operator |(CByte a, byte[] b)
         {
-            // Despite the symbol, all three | operators XOR, the same as ^.
-            return new CByte(a._inner.Xor(b));
+            return new CByte(a._inner.Or(b));
         }
 
         /// <summary>
@@ -215,7 +216,7 @@ namespace QuanoVex
         /// </summary>
         public static CByte operator |(CByte a, CByte b)
         {
-            return new CByte(a._inner.Xor((byte[])b));
+            return new CByte(a._inner.Or((byte[])b));
         }
 
         /// <summary>
@@ -223,7 +224,7 @@ namespace QuanoVex
         /// </summary>
         public static CByte operator |(byte[] a, CByte b)
         {
-            return new CByte(a.Xor((byte[])b));
+            return new CByte(a.Or((byte[])b));
         }
 
         public static bool operator !=(CByte a, object b)

@@ -341,13 +341,18 @@ namespace privedex
                     {
                         this.Sleep(500);
 
+                        // Counted at the top, so the polls that go on with continue count too.
+                        pc.Stop();
+                        delta += pc.Duration;
+                        pc.Start();
+
                         try
                         {
                             if( !IsAvailible || (CheckIsReady && !IsReady) )
                             {
                                 ecnt = 0;
 
-                                _is_powered_up = false;
+                                PowerDown();
 
                                 throw new Exception("301-Отказ комплектующих элементов РНПАК");
                             }
@@ -394,19 +399,15 @@ namespace privedex
 
                             ecnt--; retry = true; break;
                         }
-
-                        pc.Stop();
-                        delta += pc.Duration;
-                        pc.Start();
                     }
 
                     if (retry) continue;
 
                     // Time ran out without the ready bit, so the module is switched off and the
                     // call fails.
-                    _is_powered_up = false;
-
                     PowerDown();
+
+                    _is_powered_up = false;
 
                     throw new Exception("301-Отказ комплектующих элементов РНПАК");
                 }

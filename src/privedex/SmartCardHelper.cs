@@ -67,6 +67,7 @@ namespace privedex
                                     // A failed PIN stops the whole search at once, because
                                     // retrying on other readers could use up more attempts.
                                     window.BeginInvoke(mess, "Error verifing card PIN: {0}".FormatArgs(ex.Message));
+                                    manager.ReleaseContext();
                                     return null;
                                 }
                             }
@@ -402,13 +403,15 @@ namespace privedex
                 // be sent unchained as the final command. For example, 510 bytes with a block of
                 // 255 gives one chained block and then one final block.
                 if (blocks * block_size == data.Length) blocks--;
+                // The chained blocks and the final one.
+                int total           = blocks + 1;
                 while (blocks > 0)
                 {
                     // The CLA byte in header is changed in place, so the caller's header array is
                     // modified.
                     header[0]      |= 0x10;
                     result          = card.ExecuteAPDU(header, data[offset, block_size], out answer, le, expected_sw, mask);
-                    if (progress != null) progress(blocks, block, answer);
+                    if (progress != null) progress(total, block, answer);
                     offset         += block_size;
                     block++;
                     blocks--;
@@ -417,7 +420,7 @@ namespace privedex
                 {
                     header[0]      &= 0xEF;
                     result          = card.ExecuteAPDU(header, data[offset, data.Length - offset], out answer, le, expected_sw, mask);
-                    if (progress != null) progress(blocks, block, answer);
+                    if (progress != null) progress(total, block, answer);
                 }
                 return result;
             }

@@ -186,8 +186,8 @@ namespace privedex
                 {
                     BeginInvoke(exception, ex);
                     BeginInvoke(rep_error, ex, "Тестирование навигационного приемника");
+                    return;
                 }
-                // If ExecuteCommand throws, command stays null or keeps its previous value.
                 if (command.ResponceCode == 0)
                 {
                     // Bytes 90 to 105 of the activation data hold the 16-character ASCII serial.
@@ -213,8 +213,11 @@ namespace privedex
                     }
                     catch (Exception ex)
                     {
+                        // The test ends, as exception does, so the last answer is not taken
+                        // for a new one.
                         BeginInvoke(exception, ex);
                         BeginInvoke(rep_error, ex, "Тестирование навигационного приемника");
+                        break;
                     }
                     if (command.ResponceCode == 0)
                     {

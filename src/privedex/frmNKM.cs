@@ -47,9 +47,8 @@ namespace privedex
            labelInfo12.Text = "...";
            stiBox12.BackColor = Color.Transparent;
 
-           // The selectors stay locked until done runs. Every exit path below posts done with
-           // BeginInvoke, so any new early return must post it too, or the selectors stay
-           // disabled.
+           // The selectors stay locked until done runs. It is also the operation's completed
+           // callback, so it runs after every exit, a thrown error included.
            _cb_type.Enabled = false;
            _cb_speed.Enabled = false;
 
@@ -160,7 +159,7 @@ namespace privedex
                     // получить статус инициализации
                     command = ExecuteCommand(device, NKMCommandType.STATUS, 0);
                     // A failed STATUS request throws out of the operation, and every later step is
-                    // skipped. This includes the done callback in this method.
+                    // skipped.
                     if (command.ResponceCode != 0)
                     {
                         _nkm_results.LastException += "'32'=R:" + command.ResponceCode.ToString("X2") + "\r\n";
@@ -193,13 +192,12 @@ namespace privedex
                             switch (command.ResponceData[1])
                             {
                                 case 31:
-                                    // When both fields were already set, the row reads "Норма".
-                                    // When either is empty, the label reads a hardware failure but
-                                    // the box stays Lime.
-                                    if (!(_nkm_results.HWNCM != null && _nkm_results.HWNCM != "" && _nkm_results.HWCryptoModule != null && _nkm_results.HWCryptoModule != "")) 
+                                    // A failure that an earlier step stored in HWNCM or
+                                    // HWCryptoModule still marks the row red.
+                                    if (!(_nkm_results.HWNCM == "Норма" && _nkm_results.HWCryptoModule == "Норма")) 
                                     {
                                         labelInfo1.Text = "Сбой оборудования";
-                                        stiBox1.BackColor = Color.Lime;
+                                        stiBox1.BackColor = Color.Red;
                                     }
                                     else
                                     {
@@ -251,19 +249,24 @@ namespace privedex
                             {
                                 _nkm_results.LastException += "'49'[00]=" + ex.Message + "\r\n";
                                 // A local 255 sends the exception case into the error branch
-                                // below, which then rewrites the label with RC=FF. These label
-                                // writes run directly, not through SetPropertyValueSafe.
+                                // below, which then rewrites the label with RC=FF.
                                 command.ResponceCode = 255;
-                                labelInfo3.Text = "Ошибка чтения сертификата ключа УЦ";
-                                stiBox3.BackColor = Color.Red;
-                                _nkm_results.CertificatesResult = labelInfo3.Text;
+                                this.SetPropertyValueSafe(() =>
+                                    {
+                                        labelInfo3.Text = "Ошибка чтения сертификата ключа УЦ";
+                                        stiBox3.BackColor = Color.Red;
+                                        _nkm_results.CertificatesResult = labelInfo3.Text;
+                                    });
                             }
                             if (command.ResponceCode != 0)
                             {
                                 _nkm_results.LastException += "'49'[00]=R:" + command.ResponceCode.ToString("X2") + "\r\n";
-                                labelInfo3.Text = "Ошибка чтения сертификата ключа УЦ: RC={0:X2}".FormatArgs(command.ResponceCode);
-                                stiBox3.BackColor = Color.Red;
-                                _nkm_results.CertificatesResult = labelInfo3.Text;
+                                this.SetPropertyValueSafe(() =>
+                                    {
+                                        labelInfo3.Text = "Ошибка чтения сертификата ключа УЦ: RC={0:X2}".FormatArgs(command.ResponceCode);
+                                        stiBox3.BackColor = Color.Red;
+                                        _nkm_results.CertificatesResult = labelInfo3.Text;
+                                    });
                             }
                             else
                             {
@@ -291,21 +294,27 @@ namespace privedex
                                     {
                                         _nkm_results.LastException += "'49'[01]=" + ex.Message + "\r\n";
                                         command.ResponceCode = 255;
-                                        labelInfo3.Text = "Ошибка чтения сертификата ключа НКМ";
-                                        stiBox3.BackColor = Color.Red;
-                                        _nkm_results.CertificatesResult = labelInfo3.Text;
+                                        this.SetPropertyValueSafe(() =>
+                                            {
+                                                labelInfo3.Text = "Ошибка чтения сертификата ключа НКМ";
+                                                stiBox3.BackColor = Color.Red;
+                                                _nkm_results.CertificatesResult = labelInfo3.Text;
+                                            });
                                     }
-                                    // Here 255 is let through to the else branch, so after an
-                                    // exception the certificate is parsed from whatever
-                                    // ResponceData holds.
+                                    // The local 255 of an exception skips both branches: its error
+                                    // is on the row already, and command still holds the CA
+                                    // certificate.
                                     if (command.ResponceCode != 0 && command.ResponceCode != 255)
                                     {
                                         _nkm_results.LastException += "'49'[01]=R:" + command.ResponceCode.ToString("X2") + "\r\n";
-                                        labelInfo3.Text = "Ошибка чтения сертификата ключа НКМ: RC={0:X2}".FormatArgs(command.ResponceCode);
-                                        stiBox3.BackColor = Color.Yellow;
-                                        _nkm_results.CertificatesResult = labelInfo3.Text;
+                                        this.SetPropertyValueSafe(() =>
+                                            {
+                                                labelInfo3.Text = "Ошибка чтения сертификата ключа НКМ: RC={0:X2}".FormatArgs(command.ResponceCode);
+                                                stiBox3.BackColor = Color.Yellow;
+                                                _nkm_results.CertificatesResult = labelInfo3.Text;
+                                            });
                                     }
-                                    else
+                                    else if (command.ResponceCode == 0)
                                     {
                                         cert = new X509Certificate2((byte[])command.ResponceData);
 
@@ -404,8 +413,8 @@ namespace privedex
 
                     // получить системные часы
                     command = ExecuteCommand(device, NKMCommandType.GET_DATETIME, 0);
-                    // After this error the code goes on to parse the date anyway. The
-                    // BatteryResult written here is then replaced by the clock comparison below.
+                    // After this error there is no date to parse or compare, and the error stays on
+                    // the row.
                     if (command.ResponceCode != 0)
                     {
                         this.SetPropertyValueSafe(() =>
@@ -418,8 +427,9 @@ namespace privedex
                     }
                     
                     // The device clock is in BCD: each byte's hex digits are read as decimal.
-                    // Example: bytes 24 03 15 10 30 00 give 2024-03-15 10:30:00.
-                    DateTime dev_date = new DateTime(
+                    // Example: bytes 24 03 15 10 30 00 give 2024-03-15 10:30:00. It is MinValue
+                    // when the clock was not read.
+                    DateTime dev_date = command.ResponceCode != 0 ? DateTime.MinValue : new DateTime(
                         int.Parse("20" + command.ResponceData[0].ToString("X2")),
                         int.Parse(command.ResponceData[1].ToString("X2")),
                         int.Parse(command.ResponceData[2].ToString("X2")),
@@ -429,7 +439,7 @@ namespace privedex
                     );
                     
                     // проверяем с PC времени
-                    if ((DateTime.UtcNow - dev_date).TotalMinutes > 5)
+                    if (command.ResponceCode == 0 && Math.Abs((DateTime.UtcNow - dev_date).TotalMinutes) > 5)
                     {
                         this.SetPropertyValueSafe(() =>
                             {
@@ -438,7 +448,7 @@ namespace privedex
                                 _nkm_results.BatteryResult = labelInfo5.Text;
                             });
                     }
-                    else
+                    else if (command.ResponceCode == 0)
                     {
                         this.SetPropertyValueSafe(() =>
                             {
@@ -511,7 +521,7 @@ namespace privedex
 
                                         // Only 0x95 can reach this point with a timestamp: bytes 1
                                         // to 6, read as hex digits, form yyMMddHHmmss. Any other
-                                        // code leaves loctime2 null, and .Value below then throws.
+                                        // code leaves loctime2 null, and there is nothing to compare.
                                         if ((command.ResponceData[0] == 0x95 || command.ResponceData[0] == 0xA6) &&
                                             DateTime.TryParseExact(command.ResponceData[1, 6].ToHexString(), "yyMMddHHmmss", null, DateTimeStyles.None, out loctime))
                                             {
@@ -521,7 +531,8 @@ namespace privedex
                                         // A receiver time 10 minutes or more away from the device
                                         // clock, in either direction, turns the battery row red,
                                         // even when the earlier 5-minute check passed.
-                                        if (((loctime2.Value - dev_date).TotalMinutes <= -10) || ((loctime2.Value - dev_date).TotalMinutes >= 10))
+                                        if (loctime2.HasValue && dev_date != DateTime.MinValue &&
+                                            (((loctime2.Value - dev_date).TotalMinutes <= -10) || ((loctime2.Value - dev_date).TotalMinutes >= 10)))
                                         {
                                             labelInfo5.Text = "Неисправность батареи резервного питания или кварца 32768";
                                             stiBox5.BackColor = Color.Red;
@@ -630,6 +641,7 @@ namespace privedex
 
                         if (dr2 != DialogResult.OK)
                         {
+                            tachCard.Disconnect();
                             this.SetPropertyValueSafe(() =>
                                 {
                                     labelInfo6.Text = "Операция отменена!";
@@ -657,6 +669,7 @@ namespace privedex
                         }
                         catch
                         {
+                            tachCard.Disconnect();
                             this.SetPropertyValueSafe(() =>
                                 {
                                     labelInfo6.Text = "Ошибка проверки карты! Выполните диагностику карты";
@@ -939,7 +952,7 @@ namespace privedex
             	},
             	true,
             	true,
-            	null
+            	done
             );
         }
     }

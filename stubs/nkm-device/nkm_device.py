@@ -77,12 +77,16 @@ class Module:
                 return RC_FAULT, b""
             return 0, bytes([a.init, a.hw, 0, 0])
         if command == ACTIVATION_DATA_NKM:
+            if a.fault == "activation":
+                return RC_FAULT, b""
             payload = bytearray(106)
             payload[0] = a.init
             payload[74:90] = a.hwg_code.encode("ascii").ljust(16)[:16]
             payload[90:106] = a.module_serial.encode("ascii").ljust(16)[:16]
             return 0, bytes(payload)
         if command == GET_DATETIME:
+            if a.fault == "datetime":
+                return RC_FAULT, b""
             return 0, bcd(self.clock().strftime("%y%m%d%H%M%S"))
         if command == ADD_FAULT_RECORD:
             return (RC_FAULT, b"") if a.fault == "flash" else (0, b"")
@@ -244,7 +248,7 @@ def main():
                         help="status byte 0: 1 initialized, 2 certificates, 4 module activated, 8 vehicle, 10 blocked")
     parser.add_argument("--hw", type=hex_code, default=0x1F,
                         help="status byte 1: 1 navigation, 2 crypto, 4 accelerometer, 8 clock, 10 microcontroller")
-    parser.add_argument("--fault", choices=["flash", "status"], help="fault that the module reports")
+    parser.add_argument("--fault", choices=["flash", "status", "activation", "datetime"], help="fault that the module reports")
     parser.add_argument("--clock-offset", type=float, default=0, help="module clock minus UTC, minutes")
     parser.add_argument("--module-serial", default="NKM0000000000042")
     parser.add_argument("--hwg-code", default="HWG0000000000017")

@@ -85,6 +85,9 @@ class Card:
         data, le = b"", None
         if len(body) == 1:
             le = body[0] or 256
+        elif len(body) == 3 and body[0] == 0:
+            # Extended Le: a zero byte, then two bytes.
+            le = (body[1] << 8 | body[2]) or 65536
         elif len(body) > 1:
             data = body[1:1 + body[0]]
             if len(body) > 1 + body[0]:

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using QuanoVex;
+using SmartCard.PCSC;
 using SmartCard.PCSC.Native;
 using Xunit;
 
@@ -45,6 +46,31 @@ namespace privedex.Tests
                 Assert.Null(SmartCardHelper.FindCard(form, ref manager, form, 0, true, "9999", false));
                 Assert.True(StandIn.WaitFor(() => form.Errors.Count > 0, 5));
                 Assert.Contains("Неверный ПИН-код. Осталось попыток: 1", form.Errors[0]);
+            }
+        }
+
+        [Fact]
+        public void DisconnectKeepsTheCardAsAskedAndReleasingTheHandleDisconnects()
+        {
+            using (StandIn.Card())
+            using (var form = new TestForm())
+            {
+                var card = (PCSCCard)Find(form).Card;
+                card.Verify("1234");
+                card.Disconnect(SCARDDISPOSITION.LEAVE_CARD);
+                card.Connect(SCARDSHAREMODE.SHARE_EXCLUSIVE, SCARDPROTOCOL.PROTOCOL_T0);
+                card.SelectTachograph();
+                card.SelectEF("0520");
+                Assert.Equal(65, card.BinaryRead(0, 65).Length);
+
+                // An answer longer than two short ones.
+                card.SelectEF("0504");
+                Assert.Equal(1000, card.RunCommandExtended(0x00, 0xB0, 0, 0, 0, 1000, null).Data.Length);
+
+                card.Card.Dispose();
+                var again = Find(form);
+                Assert.NotNull(again);
+                again.Disconnect();
             }
         }
 

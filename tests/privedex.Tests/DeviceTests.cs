@@ -42,6 +42,19 @@ namespace privedex.Tests
         }
 
         [Fact]
+        public void PowerUpGivesUpAndPowersOffWhenStatusKeepsFailing()
+        {
+            using (var standIn = StandIn.Device("--fault status"))
+            using (var device = Open(standIn))
+            {
+                var ex = Assert.Throws<Exception>(() => device.PowerUp());
+                Assert.Equal("301-Отказ комплектующих элементов РНПАК", ex.Message);
+                ex = Assert.Throws<Exception>(() => device.ExecuteCommand(NKMCommandType.STATUS, 0, 2000));
+                Assert.Equal("C[32]-308-STMF103-Устройство не отвечает", ex.Message);
+            }
+        }
+
+        [Fact]
         public void WrongCheckByteIsAnError()
         {
             using (var standIn = StandIn.Device("--bad-check C4"))

@@ -175,6 +175,39 @@ namespace privedex.Tests
         }
 
         [Fact]
+        public void CryptoFailureOfAnEarlierStepMarksTheHardwareRow()
+        {
+            using (var form = Diagnose("--fault activation"))
+            {
+                Assert.Equal("Сбой оборудования", form.Row(1));
+                Assert.Equal(Color.Red, form.Box(1));
+                Assert.Equal("Неисправность КС", form.Results.HWCryptoModule);
+            }
+        }
+
+        [Fact]
+        public void ClockNotRead()
+        {
+            using (var form = Diagnose("--fault datetime"))
+            {
+                Assert.Equal("Ошибка чтения данных  с НКМ: RC=6F", form.Row(5));
+                Assert.Equal(Color.Yellow, form.Box(5));
+                Assert.Equal(form.Row(5), form.Results.BatteryResult);
+            }
+        }
+
+        [Fact]
+        public void FailedRunFreesTheSelectors()
+        {
+            using (StandIn.Device("--fault status"))
+            using (var form = new TestForm())
+            {
+                form.Run("button1");
+                Assert.Equal("301-Отказ комплектующих элементов РНПАК", Assert.Single(form.Errors));
+            }
+        }
+
+        [Fact]
         public void ClockTenMinutesOff()
         {
             using (var form = Diagnose("--clock-offset -10"))

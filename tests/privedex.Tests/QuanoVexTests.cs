@@ -14,6 +14,7 @@ namespace privedex.Tests
             Assert.Equal("010203", new CByte("BASE64:AQID").ToHexString());
             Assert.Equal("48656C6C6F", new CByte("Hello").ToHexString());
             Assert.Equal(0, new CByte("").Length);
+            Assert.False(new CByte("").Equals(new CByte("01")));
         }
 
         [Fact]
@@ -25,7 +26,7 @@ namespace privedex.Tests
         }
 
         [Fact]
-        public void RangesConcatenationAndXor()
+        public void RangesConcatenationXorAndOr()
         {
             CByte a = "01 02 03 04";
             Assert.Equal("0203", a[1, 2].ToHexString());
@@ -33,6 +34,7 @@ namespace privedex.Tests
             Assert.Equal("0102030405", sum.ToHexString());
             Assert.Equal("01020304", a.ToHexString());
             Assert.Equal("FEFD", (a[0, 2] ^ new CByte("FF FF")).ToHexString());
+            Assert.Equal("0F03", (new CByte("0F 01") | new CByte("05 03")).ToHexString());
             Assert.True(a == "01020304");
             a.Add(9);
             Assert.Equal("0102030409", a.ToHexString());
@@ -59,13 +61,21 @@ namespace privedex.Tests
             var shortForm = BERObject.Parse("04 02 AA BB");
             Assert.Equal(2, shortForm.Length.Value);
             Assert.Equal("AABB", shortForm.Data.ToHexString());
+            Assert.Equal("02", shortForm.Length.RawValue.ToHexString());
 
             CByte longData = "04 81 80" + new string('0', 256);
             var longForm = BERObject.Parse(longData);
             Assert.Equal(128, longForm.Length.Value);
             Assert.Equal(2, longForm.Length.LengthByteCount);
             Assert.Equal(131, longForm.RawValue.Length);
-            Assert.Equal("820100", new BERLength { Value = 256 }.RawValue.ToHexString());
+            var length = new BERLength { Value = 256 };
+            Assert.Equal("820100", length.RawValue.ToHexString());
+            length.Value = 5;
+            Assert.Equal(1, length.LengthByteCount);
+
+            // Indefinite form: a zero byte inside the content is not the end marker.
+            int index = 0;
+            Assert.Equal(7, BERLength.Parse("80 04 02 00 AA 00 00", ref index).Value);
         }
 
         [Fact]
@@ -75,10 +85,13 @@ namespace privedex.Tests
             Assert.Equal(0x21, obj.Tag.Identifier);
             Assert.Equal(BERTagType.Application, obj.Tag.Type);
             Assert.True(obj.Tag.IsConstructed);
+            Assert.False(((BERTag)(CByte)"9F 81 80 01").IsConstructed);
             BERTag tag = (CByte)"1F 81 01";
             Assert.Equal(129, tag.Identifier);
             var built = new BERTag { Identifier = 129 };
             Assert.Equal("1F8101", built.RawValue.ToHexString());
+            built.Identifier = 5;
+            Assert.Equal("05", built.RawValue.ToHexString());
         }
 
         [Fact]

@@ -27,8 +27,8 @@ namespace SmartCard.PCSC.Native
 
 		protected override bool ReleaseHandle()
 		{
-			// Releasing does nothing with the handle and always reports success.
-			return true;
+			// Disconnects the card with the stored disposition.
+			return Native.SCardDisconnect(handle, (UInt32)_dispostion) == 0;
 		}
 
 		public IntPtr Handle

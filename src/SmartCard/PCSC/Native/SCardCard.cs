@@ -127,10 +127,12 @@ namespace SmartCard.PCSC.Native
         /// </summary>
         public void Disconnect(SCARDDISPOSITION disposition)
         {
-            // Calling this before any Connect does nothing.
-            if (_card == null) return;
+            // Calling this before any Connect, or again after a Disconnect, does nothing.
+            if (_card == null || _card.IsClosed) return;
             Debug.WriteLine(String.Format("Disconnecting with {0}...", disposition), _readerName);
-            Native.SCardDisconnect(_card.Handle, (UInt32)SCARDDISPOSITION.UNPOWER_CARD);
+            Native.SCardDisconnect(_card.Handle, (UInt32)disposition);
+            // The handle is disconnected already, so disposing it must not disconnect it again.
+            _card.SetHandleAsInvalid();
             _card.Dispose();
             // An empty ATR marks that there is no connected card until the next Connect.
             _atr = string.Empty;
@@ -153,6 +155,7 @@ namespace SmartCard.PCSC.Native
             TESTRESULT(Native.SCardControl(_card.Handle, ControlCode,
                 input, input_length,
                 byOutBuff, (uint)byOutBuff.Length, ref returned));
+            out_length = returned;
             if (returned > 0)
             {
                 output = new byte[returned];
@@ -191,7 +194,7 @@ namespace SmartCard.PCSC.Native
             if (command.Le > 1400) throw new System.ArgumentException("command.Le");
 
             uint Lc = (uint)(command.Data == null ? 0 : command.Data.Length);
-            Lc = command.Lc < Lc ? (uint)command.LcEx : Lc;
+            Lc = command.LcEx < Lc ? (uint)command.LcEx : Lc;
             // Room for the 4 header bytes, a zero marker, two Lc bytes, the data and two Le bytes:
             // 9 + Lc, so 10 data bytes give 19.
             byte[] request = new byte[9 + Lc];
@@ -223,8 +226,8 @@ namespace SmartCard.PCSC.Native
             Native.SCARD_IO_REQUEST pioSendRequest = new Native.SCARD_IO_REQUEST(_activeProtocol);
             Native.SCARD_IO_REQUEST pioRecvRequest = new Native.SCARD_IO_REQUEST();
 
-            // The 512-byte buffer must also hold the two trailing status bytes.
-            byte[] responce = new byte[512];
+            // Room for the largest answer, an Le of 1400, and the two trailing status bytes.
+            byte[] responce = new byte[1400 + 2];
             UInt32 responceLength = (uint)responce.Length;
             TESTRESULT(Native.SCardTransmit(_card,
                 pioSendRequest,
