@@ -407,8 +407,6 @@ namespace privedex
                     // call fails.
                     PowerDown();
 
-                    _is_powered_up = false;
-
                     throw new Exception("301-Отказ комплектующих элементов РНПАК");
                 }
 

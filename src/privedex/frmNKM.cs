@@ -413,19 +413,6 @@ namespace privedex
 
                     // получить системные часы
                     command = ExecuteCommand(device, NKMCommandType.GET_DATETIME, 0);
-                    // After this error there is no date to parse or compare, and the error stays on
-                    // the row.
-                    if (command.ResponceCode != 0)
-                    {
-                        this.SetPropertyValueSafe(() =>
-                        {
-                            _nkm_results.LastException += "'04'=R:" + command.ResponceCode.ToString("X2") + "\r\n";
-                            labelInfo5.Text = "Ошибка чтения данных  с НКМ: RC={0:X2}".FormatArgs(command.ResponceCode);
-                            stiBox5.BackColor = Color.Yellow;
-                            _nkm_results.BatteryResult = labelInfo5.Text;
-                        });
-                    }
-                    
                     // The device clock is in BCD: each byte's hex digits are read as decimal.
                     // Example: bytes 24 03 15 10 30 00 give 2024-03-15 10:30:00. It is MinValue
                     // when the clock was not read.
@@ -437,9 +424,20 @@ namespace privedex
                         int.Parse(command.ResponceData[4].ToString("X2")),
                         int.Parse(command.ResponceData[5].ToString("X2"))
                     );
-                    
+
+                    // After this error there is no date to compare, and the error stays on the row.
+                    if (command.ResponceCode != 0)
+                    {
+                        this.SetPropertyValueSafe(() =>
+                        {
+                            _nkm_results.LastException += "'04'=R:" + command.ResponceCode.ToString("X2") + "\r\n";
+                            labelInfo5.Text = "Ошибка чтения данных  с НКМ: RC={0:X2}".FormatArgs(command.ResponceCode);
+                            stiBox5.BackColor = Color.Yellow;
+                            _nkm_results.BatteryResult = labelInfo5.Text;
+                        });
+                    }
                     // проверяем с PC времени
-                    if (command.ResponceCode == 0 && Math.Abs((DateTime.UtcNow - dev_date).TotalMinutes) > 5)
+                    else if (Math.Abs((DateTime.UtcNow - dev_date).TotalMinutes) > 5)
                     {
                         this.SetPropertyValueSafe(() =>
                             {
@@ -448,7 +446,7 @@ namespace privedex
                                 _nkm_results.BatteryResult = labelInfo5.Text;
                             });
                     }
-                    else if (command.ResponceCode == 0)
+                    else
                     {
                         this.SetPropertyValueSafe(() =>
                             {

@@ -130,9 +130,8 @@ namespace SmartCard.PCSC.Native
             // Calling this before any Connect, or again after a Disconnect, does nothing.
             if (_card == null || _card.IsClosed) return;
             Debug.WriteLine(String.Format("Disconnecting with {0}...", disposition), _readerName);
-            Native.SCardDisconnect(_card.Handle, (UInt32)disposition);
-            // The handle is disconnected already, so disposing it must not disconnect it again.
-            _card.SetHandleAsInvalid();
+            // Releasing the handle disconnects the card with this disposition.
+            _card.Disposition = disposition;
             _card.Dispose();
             // An empty ATR marks that there is no connected card until the next Connect.
             _atr = string.Empty;
