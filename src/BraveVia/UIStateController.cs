@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Forms;
-using DevExpress.XtraEditors;
-using DevExpress.Utils;
 using System.Reflection;
 
 namespace BraveVia

@@ -1,7 +1,4 @@
 using System;
-using System.Windows.Forms;
-using DevExpress.XtraEditors;
-using System.Dynamic;
 using System.Xml.Linq;
 
 namespace BraveVia

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
-using DevExpress.XtraEditors;
 
 namespace BraveVia {
 	#region XtraMessageBoxArgsInternal

@@ -1,7 +1,3 @@
-using System;
-
-using QuanoVex;
-
 namespace QuanoVex
 {
     //Working with BER-TLV

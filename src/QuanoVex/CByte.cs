@@ -5,7 +5,6 @@ using System.Text;
 using System.Runtime.Serialization;
 using System.Diagnostics;
 
-using QuanoVex;
 
 namespace QuanoVex
 {

@@ -1,7 +1,4 @@
 using System;
-using System.Security.Cryptography.X509Certificates;
-using SmartCard.PCSC;
-using SmartCard.PCSC.Native;
 using QuanoVex;
 
 namespace privedex

@@ -1,6 +1,3 @@
-using System.Linq;
-using SmartCard.PCSC;
-
 namespace privedex
 {
     /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using QuanoVex;
 using QuanoVex.Performance;
 using System.IO.Ports;
-using privedex;
 
 namespace privedex
 {

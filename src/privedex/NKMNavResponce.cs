@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using QuanoVex;
-using SmartCard.PCSC;
-using SmartCard.PCSC.Native;
 
 namespace privedex
 {

@@ -1,7 +1,3 @@
-using System;
-using System.Linq;
-using SmartCard.PCSC;
-
 namespace privedex
 {
     /// <summary>

@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using System.Text;
-using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using SmartCard.PCSC;
 using SmartCard.PCSC.Native;

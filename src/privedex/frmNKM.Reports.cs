@@ -1,5 +1,4 @@
 using QuanoVex;
-using BraveVia;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,12 +1,10 @@
 using System;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using QuanoVex;
-using System.Security.Cryptography;
 using System.Globalization;
 
 namespace privedex

@@ -1,6 +1,5 @@
 // Stand-in for DevExpress XtraPrinting: the report preview control and the PDF export (PDFsharp).
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using QuanoVex;
 using SmartCard.PCSC;
 using SmartCard.PCSC.Native;
 using Xunit;

@@ -1,5 +1,4 @@
 using System;
-using QuanoVex;
 using Xunit;
 
 namespace privedex.Tests
