@@ -115,12 +115,12 @@ namespace QuanoVex
 				}
 				else if (value <= 127)
 				{
-					this._RawData = (CByte)new byte[] { (byte)value };
+					this._RawData = new byte[] { (byte)value };
 					this._LengthByteCount = 1;
 					this._ObjectDataLength = value;
 					return;
 				}
-				this._RawData = (CByte)new byte[bit_count / 8];
+				this._RawData = new byte[bit_count / 8];
 				int shift = 0;
 				// Bytes are filled from the end, least significant first; index 0 is left for the
 				// leading byte.

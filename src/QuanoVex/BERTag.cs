@@ -11,7 +11,7 @@ namespace QuanoVex
         /// <summary>
         /// The default header is the single byte 01.
         /// </summary>
-        public BERTag() { RawValue = (CByte)new byte[] { 1 }; }
+        public BERTag() { RawValue = new byte[] { 1 }; }
 
         public BERTag(CByte explicit_value) { RawValue = explicit_value; }
 
@@ -61,14 +61,14 @@ namespace QuanoVex
         public BERTagType Type
         {
             // Bits 6-7 of the first byte hold the class.
-            set { RawValue[0] = (byte)RawValue[0].SetBitRange(6, 7, (int)value); }
+            set { RawValue[0] = RawValue[0].SetBitRange(6, 7, (int)value); }
             get { return (BERTagType)RawValue[0].GetBitRange(6, 7); }
         }
 
         //Конструкция (бит)
         public bool IsConstructed
         {
-            set { RawValue[0] = (byte)RawValue[0].SetBitState(5, value); }
+            set { RawValue[0] = RawValue[0].SetBitState(5, value); }
             // Shifts right by BitLength - 8 and tests 0x20, the constructed bit of the byte left
             // at the bottom.
             get { return (PackedValue >> BitLength - 8 & 0x20) != 0; }
@@ -92,13 +92,13 @@ namespace QuanoVex
                     int pack = 0;
                     for (int i = 1; i < RawValue.Length; i++)
                         pack = i > 1 ?
-                                (int)(pack << 7 | RawValue[i].GetBitRange(0, 6)) :
-                                (int)(RawValue[i].GetBitRange(0, 6));
+                                pack << 7 | RawValue[i].GetBitRange(0, 6) :
+                                RawValue[i].GetBitRange(0, 6);
                     return pack;
                 }
                 else
                     if (RawValue.Length == 1)
-                        return (int)RawValue[0].GetBitRange(0, 4);
+                        return RawValue[0].GetBitRange(0, 4);
                 // An empty header has no identifier.
                 return -1;
             }
@@ -162,7 +162,7 @@ namespace QuanoVex
                     case 4: return ((ulong)RawValue[0] << 24 | (ulong)RawValue[1] << 16 | (ulong)RawValue[2] << 8 | RawValue[3]);
                     case 3: return (ulong)(RawValue[0] << 16 | RawValue[1] << 8 | RawValue[2]);
                     case 2: return (ulong)(RawValue[0] << 8 | RawValue[1]);
-                    case 1: return (byte)RawValue[0];
+                    case 1: return RawValue[0];
                     default:
                         throw new BERException("Не установлены сырые данные BER заголовка");
                 }

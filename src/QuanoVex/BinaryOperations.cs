@@ -62,7 +62,7 @@ namespace QuanoVex
         /// </summary>
         public static int GetBitLength(this int value)
         {
-            return GetBitLength((ulong)(uint)value);
+            return GetBitLength((uint)value);
         }
 
         public static int GetBitLength(this ulong value)

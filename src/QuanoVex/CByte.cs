@@ -78,7 +78,7 @@ namespace QuanoVex
                     _inner = new byte[0];
                     // The encoded objects are concatenated in order.
                     for (int i = 0; i < objs.Count; i++)
-                        _inner = _inner.AddRange((byte[])objs[i].RawValue);
+                        _inner = _inner.AddRange(objs[i].RawValue);
                 }
                 else
                     throw new BERException("Invalid BER-TLV structure.");
@@ -143,7 +143,7 @@ namespace QuanoVex
         public CByte Reverse()
         {
             // Returns a new instance; this one is unchanged.
-            return _inner.Reverse<byte>().ToList().ToArray();
+            return _inner.Reverse<byte>().ToArray();
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace QuanoVex
         /// </summary>
         public static CByte operator |(CByte a, CByte b)
         {
-            return new CByte(a._inner.Or((byte[])b));
+            return new CByte(a._inner.Or(b));
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace QuanoVex
         /// </summary>
         public static CByte operator |(byte[] a, CByte b)
         {
-            return new CByte(a.Or((byte[])b));
+            return new CByte(a.Or(b));
         }
 
         public static bool operator !=(CByte a, object b)
@@ -278,13 +278,13 @@ namespace QuanoVex
 
         public static CByte operator +(byte[] a, CByte b)
         {
-            return new CByte(a.AddRange((byte[])b));
+            return new CByte(a.AddRange(b));
         }
 
         public static CByte operator +(CByte a, CByte b)
         {
             CByte tmp = a.Count > 0 ? a[0, a.Count] : (CByte)0;
-            tmp.AddRange((byte[])b);
+            tmp.AddRange(b);
             return tmp;
         }
 
@@ -295,12 +295,12 @@ namespace QuanoVex
 
         public static CByte operator ^(CByte a, CByte b)
         {
-            return new CByte(a._inner.Xor((byte[])b));
+            return new CByte(a._inner.Xor(b));
         }
 
         public static CByte operator ^(byte[] a, CByte b)
         {
-            return new CByte(a.Xor((byte[])b));
+            return new CByte(a.Xor(b));
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace QuanoVex
         /// </summary>
         public string ToString(Encoding encoding)
         {
-            return encoding.GetString((byte[])this);
+            return encoding.GetString(this);
         }
 
         /// <summary>
@@ -422,7 +422,7 @@ namespace QuanoVex
         /// <param name="length">Длина</param>
         public string ToString(Encoding encoding, int offset, int length)
         {
-            return encoding.GetString((byte[])this[offset, length]);
+            return encoding.GetString(this[offset, length]);
         }
 
         /// <summary>
@@ -453,7 +453,7 @@ namespace QuanoVex
             // Both parameters default to 0, so using the indexer without them asks for a range of
             // length 0.
             get { return _inner.GetRange(index, length); }
-            set { _inner.SetRange(index, (byte[])value); }
+            set { _inner.SetRange(index, value); }
         }
 
         /// <summary>

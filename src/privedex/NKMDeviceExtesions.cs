@@ -17,7 +17,7 @@ namespace privedex
             double timeestamp = (date - new DateTime(1970, 1, 1)).TotalSeconds;
             // The format's argument order puts the low byte first. For example, 0x5F000000 is
             // written as 00 00 00 5F.
-            return (CByte)"{3:X2}{2:X2}{1:X2}{0:X2}".FormatArgs(
+            return "{3:X2}{2:X2}{1:X2}{0:X2}".FormatArgs(
                 (byte)((int)timeestamp >> 24),
                 (byte)((int)timeestamp >> 16),
                 (byte)((int)timeestamp >> 8),

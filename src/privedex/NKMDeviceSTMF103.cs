@@ -55,7 +55,7 @@ namespace privedex
 
             // Fewer than 6 bytes gives 0. The 2-byte value is ORed into the low 16 bits of the
             // 4-byte value rather than appended after it.
-            _uniq_id = (UInt32)(buf.Count < 6 ? 0 : BinaryOperations.FromArray<UInt32>(buf, 0, 4) | BinaryOperations.FromArray<UInt16>(buf, 4, 2));
+            _uniq_id = buf.Count < 6 ? 0 : BinaryOperations.FromArray<UInt32>(buf, 0, 4) | BinaryOperations.FromArray<UInt16>(buf, 4, 2);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace privedex
 
             CByte buf = _sn;
 
-            _uniq_id = (UInt32)(buf.Count < 6 ? 0 : BinaryOperations.FromArray<UInt32>(buf, 0, 4) | BinaryOperations.FromArray<UInt16>(buf, 4, 2));
+            _uniq_id = buf.Count < 6 ? 0 : BinaryOperations.FromArray<UInt32>(buf, 0, 4) | BinaryOperations.FromArray<UInt16>(buf, 4, 2);
         }
 
         #region Static members
@@ -145,9 +145,8 @@ namespace privedex
                         catch { }
                     });
             }
-            catch (Exception ex)
+            catch
             {
-                String excMsg = ex.Message;
             }
 
             return ret_val;
@@ -169,10 +168,6 @@ namespace privedex
         protected virtual void Dispose(bool disposing)
         {
             if (_disposed) return;
-
-            if (disposing)
-            {
-            }
 
             _disposed = true;
 
@@ -226,16 +221,16 @@ namespace privedex
                     switch (_mode)
                     {
                         case NKMDeviceOpenMode.Target:
-                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}", (Byte)_interfaceType), 25000);
+                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, StringExtensions.FormatArgs("{0:X2}", (Byte)_interfaceType), 25000);
                             break;
                         case NKMDeviceOpenMode.Bootloader:
-                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}", (Byte)NKMCommunicationType.BOOTLOADER), 25000);
+                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, StringExtensions.FormatArgs("{0:X2}", (Byte)NKMCommunicationType.BOOTLOADER), 25000);
                             break;
                     }
 
                     // The bitrate is sent as three bytes, high byte first. For example, 115200 =
                     // 0x01C200 is sent as "01C200". Bits above 24 are dropped.
-                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BITRATE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}{1:X2}{2:X2}", (Byte)(_bitrate >> 16), (Byte)(_bitrate >> 8), (Byte)(_bitrate & 0xFF)), 25000);
+                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BITRATE_SET, StringExtensions.FormatArgs("{0:X2}{1:X2}{2:X2}", (Byte)(_bitrate >> 16), (Byte)(_bitrate >> 8), (Byte)(_bitrate & 0xFF)), 25000);
 
                     break;
                 }
@@ -243,11 +238,7 @@ namespace privedex
                 {
                     // Closing lets the next attempt reopen the same port object from a clean
                     // state.
-                    try { _port.Close(); }
-                    finally
-                    {
-                        
-                    }
+                    _port.Close();
 
                     ecnt--;
 
@@ -301,16 +292,16 @@ namespace privedex
                     switch (_mode)
                     {
                         case NKMDeviceOpenMode.Target:
-                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}", (Byte)_interfaceType), 25000);
+                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, StringExtensions.FormatArgs("{0:X2}", (Byte)_interfaceType), 25000);
                             break;
                         case NKMDeviceOpenMode.Bootloader:
-                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}", (Byte)NKMCommunicationType.BOOTLOADER), 25000);
+                            ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, StringExtensions.FormatArgs("{0:X2}", (Byte)NKMCommunicationType.BOOTLOADER), 25000);
                             break;
                     }
 
-                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BITRATE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}{1:X2}{2:X2}", (Byte)(_bitrate >> 16), (Byte)(_bitrate >> 8), (Byte)(_bitrate & 0xFF)), 25000);
+                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BITRATE_SET, StringExtensions.FormatArgs("{0:X2}{1:X2}{2:X2}", (Byte)(_bitrate >> 16), (Byte)(_bitrate >> 8), (Byte)(_bitrate & 0xFF)), 25000);
                 
-                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_POWERUP, (CByte)0x00, 25000);
+                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_POWERUP, 0x00, 25000);
                 }
                 catch
                 {
@@ -329,7 +320,6 @@ namespace privedex
                 }
                 else
                 {
-                    CByte resp = 0;
                     Boolean retry = false;
 
                     Double delta = 0;
@@ -358,7 +348,7 @@ namespace privedex
 
                             if (CheckStatus)
                             {
-                                NKMCommand cmd = ExecuteCommand(NKMCommandType.STATUS, (CByte)0x00, 25000, CheckIsReady);
+                                NKMCommand cmd = ExecuteCommand(NKMCommandType.STATUS, 0x00, 25000, CheckIsReady);
 
                                 if (cmd.ResponceCode != 0x00)
                                 {
@@ -425,7 +415,7 @@ namespace privedex
 
             lock (_lock)
             {
-                try { if (IsOpen) { ExecuteDeviceCommand(NKMDeviceCommandType.NKM_POWEROFF, (CByte)0x00, 25000); } }
+                try { if (IsOpen) { ExecuteDeviceCommand(NKMDeviceCommandType.NKM_POWEROFF, 0x00, 25000); } }
                 catch { }
             }
         }
@@ -480,12 +470,12 @@ namespace privedex
                 case NKMCommunicationType.I2C:
                 case NKMCommunicationType.BOOTLOADER:
                     // The count is sent as hex text. For example, 32 is sent as "20".
-                    return ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BOOTLOADER_READ, (CByte)StringExtensions.FormatArgs("{0:X2}", num_read));
+                    return ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BOOTLOADER_READ, StringExtensions.FormatArgs("{0:X2}", num_read));
                 case NKMCommunicationType.SPI:
-                    return (CByte)0;
+                    return 0;
             }
 
-            return (CByte)0;
+            return 0;
         }
 
         /// <summary>
@@ -517,7 +507,7 @@ namespace privedex
         /// </summary>
         public bool GetIsGEOSLoaded(CByte native, CByte working, int max_try_count = 20)
         {
-            CByte SN = 0;
+            CByte SN;
 
             return GetIsGEOSLoaded(native, working, out SN, max_try_count);
         }
@@ -535,7 +525,7 @@ namespace privedex
 
             while (true)
             {
-                cmd = ExecuteCommand(NKMCommandType.GET_CONF, (CByte)"C1 00 00 00 00", 25000, false);
+                cmd = ExecuteCommand(NKMCommandType.GET_CONF, "C1 00 00 00 00", 25000, false);
 
                 if (cmd.ResponceCode != 0x000)
                 {
@@ -669,7 +659,7 @@ namespace privedex
             throw new Exception("308-STMF103-Устройсво не иниализировано");
         }
 
-        #region Propertyes
+        #region Properties
         public int Handle
         { 
             get { return -1;  }
@@ -704,7 +694,7 @@ namespace privedex
                 {
                     try
                     {
-                        ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BITRATE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}{1:X2}{2:X2}", (Byte)(_bitrate >> 16), (Byte)(_bitrate >> 8), (Byte)(_bitrate & 0xFF)), 25000);
+                        ExecuteDeviceCommand(NKMDeviceCommandType.NKM_BITRATE_SET, StringExtensions.FormatArgs("{0:X2}{1:X2}{2:X2}", (Byte)(_bitrate >> 16), (Byte)(_bitrate >> 8), (Byte)(_bitrate & 0xFF)), 25000);
                     }
                     catch { }
                 }
@@ -723,7 +713,7 @@ namespace privedex
                 {
                     lock (_lock)
                     {
-                        try { return this.ExecuteDeviceCommand(NKMDeviceCommandType.NKM_PRESENT, (CByte)0, 1000)[0] == 1; }
+                        try { return this.ExecuteDeviceCommand(NKMDeviceCommandType.NKM_PRESENT, 0, 1000)[0] == 1; }
                         catch { return false; }
                     }
                 }
@@ -756,7 +746,7 @@ namespace privedex
 
                 if (IsOpen)
                 {
-                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, (CByte)StringExtensions.FormatArgs("{0:X2}", (Byte)value), 25000);
+                    ExecuteDeviceCommand(NKMDeviceCommandType.NKM_INTERFACE_SET, StringExtensions.FormatArgs("{0:X2}", (Byte)value), 25000);
                 }
             }
         }

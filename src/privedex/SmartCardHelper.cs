@@ -42,7 +42,7 @@ namespace privedex
                         // A reader that fails to connect or parse throws into the empty catch
                         // below, and the search moves on to the next reader.
                         itr.Connect(SCARDSHAREMODE.SHARE_SHARED, SCARDPROTOCOL.PROTOCOL_T0);
-                        CByte atr                      = (CByte)itr.Atr;
+                        CByte atr                      = itr.Atr;
                         string country = null, issuer = null, year = null, serial = null;
                         // Only cards whose ATR parses with country, issuer, year and serial are
                         // treated as candidate cards.
@@ -107,12 +107,12 @@ namespace privedex
             {
                 wcard.Card                = card;
                 card.SelectTachograph();
-                card.SelectEF((CByte)"0501");
+                card.SelectEF("0501");
                 // The first byte of file 0501 is the card type; a type of 0 accepts any card.
                 CByte data              = card.BinaryRead(0, 3);
                 wcard.CardType          = data[0];
                 if (type > 0 && wcard.CardType != type) return false;
-                card.SelectEF((CByte)"0520");
+                card.SelectEF("0520");
                 bool verified           = false;
                 bool verification_tried = false;
                 try
@@ -128,7 +128,7 @@ namespace privedex
                     {
                         string pass         = get_password();   
                         if (pass != null)
-                            ((ISCard)card).Verify(pass);
+                            card.Verify(pass);
                         verification_tried  = true;
                     }
                 }
@@ -142,7 +142,7 @@ namespace privedex
                     wcard.EF_Identification = card.BinaryRead(0, 65);
                     // Identification layout: bytes 1 to 16 hold the ASCII serial, and 53-56, 57-64
                     // hold three big-endian Unix-second times (issue, valid from, valid to).
-                    wcard.SerialNumber      = (CByte)wcard.EF_Identification[1, 16].ToString(System.Text.Encoding.ASCII);
+                    wcard.SerialNumber      = wcard.EF_Identification[1, 16].ToString(System.Text.Encoding.ASCII);
                     wcard.IssueDate         = new DateTime(1970, 1, 1)
                         .AddSeconds(wcard.EF_Identification[53] << 24 | wcard.EF_Identification[54] << 16 | wcard.EF_Identification[55] << 8 | wcard.EF_Identification[56]);
                     wcard.ValidFrom         = new DateTime(1970, 1, 1)            
@@ -157,7 +157,7 @@ namespace privedex
                 {
                     case 2:
                     {
-                        card.SelectEF((CByte)"0504");
+                        card.SelectEF("0504");
                         try
                         {
                             // The larger read is tried first; when the card rejects that length,
@@ -172,7 +172,7 @@ namespace privedex
                     }
                     case 1:
                     {
-                        card.SelectEF((CByte)"0504");
+                        card.SelectEF("0504");
                         try
                         {
                             wcard.DriverActivityData = card.BinaryRead(0, 13780);
@@ -186,10 +186,10 @@ namespace privedex
                 }
                 // C200 holds the card certificate and C208 the CA certificate, both read as
                 // complete DER objects.
-                card.SelectEF((CByte)"C200");
+                card.SelectEF("C200");
                 data                    = card.ReadASN1();
                 wcard.Certificate       = new X509Certificate2((byte[])data);
-                card.SelectEF((CByte)"C208");
+                card.SelectEF("C208");
                 data                    = card.ReadASN1();
                 wcard.CACertificate     = new X509Certificate2((byte[])data);
                 close_card_finaly       = false;
@@ -222,7 +222,7 @@ namespace privedex
             IAPDUAnswer answer      = null;
             // SELECT by name with P2=0C (no response data); the mask 0xFFFF means only 9000 is
             // accepted.
-            card.ExecuteAPDU((CByte)"00 A4 04 0C", (CByte)"FF 54 41 43 48 4F", out answer, 0, 0x9000, 0xFFFF);
+            card.ExecuteAPDU("00 A4 04 0C", "FF 54 41 43 48 4F", out answer, 0, 0x9000, 0xFFFF);
             return answer;
         }
         /// <summary>
@@ -234,7 +234,7 @@ namespace privedex
         public static IAPDUAnswer SelectEF(this ISCard card, CByte id)
         {
             IAPDUAnswer answer      = null;
-            card.ExecuteAPDU((CByte)"00 A4 02 0C", id, out answer, 0, 0x9000, 0xFFFF);
+            card.ExecuteAPDU("00 A4 02 0C", id, out answer, 0, 0x9000, 0xFFFF);
             return answer;
         }
         /// <summary>
@@ -257,7 +257,7 @@ namespace privedex
                 BERObject obj       = BERObject.Parse(card.BinaryRead(offset, length.Value + tag.RawValue.Count + length.LengthByteCount, progress));
                 return obj.RawValue;
             }
-            else return (CByte)0;
+            else return 0;
         }
         /// <summary>
         /// Чтение данных из выбранного файла.
@@ -274,17 +274,17 @@ namespace privedex
             // offsets 0 and 255, then a 90-byte tail at offset 510.
             int blocks              = length / 255;
             int offset              = offs;
-            CByte result            = (CByte)0;
+            CByte result            = 0;
             for (int i = 0; i < blocks; i++, offset += 255)
             {
                 // The offset goes into P1/P2 as high and low bytes, so the offset must stay below
                 // 65536.
-                result             += card.ExecuteAPDU((CByte)string.Format("00B0{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), (CByte)0, out answer, 255, 0x9000, 0xFFFF);
+                result             += card.ExecuteAPDU(string.Format("00B0{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), 0, out answer, 255, 0x9000, 0xFFFF);
                 if (progress != null) progress(blocks, i, answer);
             }
             if (result.Count < length)
             {
-                result             += card.ExecuteAPDU((CByte)string.Format("00B0{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), (CByte)0, out answer, (byte)(length - result.Count), 0x9000, 0xFFFF);
+                result             += card.ExecuteAPDU(string.Format("00B0{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), 0, out answer, (byte)(length - result.Count), 0x9000, 0xFFFF);
                 if (blocks <= 1)
                 {
                     if (progress != null) progress(1, 1, answer);
@@ -312,12 +312,12 @@ namespace privedex
             int offset              = 0;
             for (int i = 0; i < blocks; i++, offset += block_size)
             {
-                ((ISCard)card).ExecuteAPDU((CByte)string.Format("00D6{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), data[offset, block_size], out answer, 0, 0x9000, 0xFFFF);
+                card.ExecuteAPDU(string.Format("00D6{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), data[offset, block_size], out answer, 0, 0x9000, 0xFFFF);
                 if (progress != null) progress(blocks, i, answer);
             }
             if (offset < data.Count)
             {
-                ((ISCard)card).ExecuteAPDU((CByte)string.Format("00D6{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), data[offset, data.Count - offset], out answer, 0, 0x9000, 0xFFFF);
+                card.ExecuteAPDU(string.Format("00D6{0:X2}{1:X2}", offset >> 8 & 0xFF, offset & 0xFF), data[offset, data.Count - offset], out answer, 0, 0x9000, 0xFFFF);
                 if (blocks <= 1)
                 {
                     if (progress != null) progress(1, 1, answer);
@@ -337,7 +337,7 @@ namespace privedex
         public static IAPDUAnswer Verify(this ISCard card, string pin_code)
         {
             // The PIN block is 8 bytes padded with 0xFF; the ASCII PIN is cut off at 8 characters.
-            CByte data              = new CByte(8, (byte)0xFF);
+            CByte data              = new CByte(8, 0xFF);
             if (!string.IsNullOrEmpty(pin_code)) data[0, 8] = ((CByte)string.Format("S:{0}", pin_code))[0, pin_code.Length > 8 ? 8 : pin_code.Length];
             return card.Verify(data);
         }
@@ -352,7 +352,7 @@ namespace privedex
             try
             {
                 IAPDUAnswer answer  = null;
-                card.ExecuteAPDU((CByte)"00200000", data, out answer, 0, 0x9000, 0xFFFF);
+                card.ExecuteAPDU("00200000", data, out answer, 0, 0x9000, 0xFFFF);
                 return answer;
             }
             catch (NORBELIOCardException ex)
@@ -382,7 +382,7 @@ namespace privedex
         {
             int blocks              = data.Length / block_size;
             IAPDUAnswer answer      = null;
-            CByte result            = (CByte)0;
+            CByte result            = 0;
             // Data shorter than one block goes in a single APDU with the chaining bit (0x10 in
             // CLA) cleared.
             if (blocks == 0 || data.Length < block_size)
@@ -442,20 +442,20 @@ namespace privedex
             ans                     = card.RunCommand(cla, ins, p1, p2, (byte)(data.Count & 0xFF), le, data.Count > 0 ? (byte[])data : null);
             if (ans.CompareSW(mask, expected_sw))
             {
-                return (CByte)ans.Data;
+                return ans.Data;
             }
             else if (ans.SW1 == 0x61 && ans.SW2 > 0)
             {
                 // SW 61xx means response bytes are waiting; GET RESPONSE fetches xx bytes, and its
                 // status word is not checked.
                 ans                 = card.RunCommand(cla, 0xC0, 0, 0, 0, ans.SW2, null);
-                return (CByte)ans.Data;
+                return ans.Data;
             }
             else
             {
                 // ThrowSW always throws, so the return below is never reached.
                 ans.ThrowSW(string.Format("Ошибка выполнения APDU команды: SW=0x{0:X4}", ans.GetSW()));
-                return (CByte)0;
+                return 0;
             }
         }
         /// <summary>

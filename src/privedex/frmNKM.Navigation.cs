@@ -180,7 +180,7 @@ namespace privedex
                 NKMCommand command = null;
                 try
                 {
-                    command = ExecuteCommand(device, NKMCommandType.ACTIVATION_DATA_NKM, (CByte)0);
+                    command = ExecuteCommand(device, NKMCommandType.ACTIVATION_DATA_NKM, 0);
                 }
                 catch (Exception ex)
                 {
@@ -192,7 +192,7 @@ namespace privedex
                 {
                     // Bytes 90 to 105 of the activation data hold the 16-character ASCII serial.
                     string cs_sn = command.ResponceData[90, 16].ToString(Encoding.ASCII);
-                    this.SetPropertyValueSafe((Action)delegate
+                    this.SetPropertyValueSafe(delegate
                     {
                         _res1.Text = cs_sn;
                     });
@@ -201,7 +201,7 @@ namespace privedex
                 {
                     double timeestamp = (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
                     // The request is 4 bytes of little-endian Unix time followed by the byte 01.
-                    CByte utime       = (CByte)string.Format("{3:X2}{2:X2}{1:X2}{0:X2}{4}",
+                    CByte utime       = string.Format("{3:X2}{2:X2}{1:X2}{0:X2}{4}",
                         (byte)((int)timeestamp >> 24),
                         (byte)((int)timeestamp >> 16),
                         (byte)((int)timeestamp >> 8),
@@ -221,7 +221,7 @@ namespace privedex
                     }
                     if (command.ResponceCode == 0)
                     {
-                        this.SetPropertyValueSafe((Action)delegate
+                        this.SetPropertyValueSafe(delegate
                         {
                             _status_label.Text = "Устройство сопряжения: Тестирование навигационного приемника...";
                         });
@@ -229,12 +229,12 @@ namespace privedex
                     }
                     else
                     {
-                        this.SetPropertyValueSafe((Action)delegate
+                        this.SetPropertyValueSafe(delegate
                         {
                             _status_label.Text = "Устройство сопряжения: ОШИБКА УСТРОЙСТВА RC=0x{0:X2}".FormatArgs(command.ResponceCode);
                         });
                         fault_counter++;
-                        this.SetPropertyValueSafe((Action)delegate
+                        this.SetPropertyValueSafe(delegate
                         {
                             _res9.Text = fault_counter.ToString();
                         });
@@ -243,7 +243,7 @@ namespace privedex
                     // of cycles, whether or not they succeed.
                     this.Sleep(1000);
                     cycle_counter++;
-                    this.SetPropertyValueSafe((Action)delegate
+                    this.SetPropertyValueSafe(delegate
                     {
                         txtCoordCount.Text = cycle_counter.ToString();
                     });

@@ -227,7 +227,7 @@ namespace SmartCard.PCSC.Native
 
         private static IntPtr Long(uint value)
         {
-            return IntPtr.Size == 8 ? new IntPtr((long)value) : new IntPtr(unchecked((int)value));
+            return IntPtr.Size == 8 ? new IntPtr(value) : new IntPtr(unchecked((int)value));
         }
 
         private static int Result(IntPtr value)

@@ -49,7 +49,7 @@ namespace SmartCard.PCSC.Native
             _state.szReader = readerName;
         }
         #endregion
-        #region EventHanlers
+        #region EventHandlers
 
         private void StateWatcher_SCardReaderStateChanged(object sender, SCardReaderStateChangedArg e)
         {
@@ -108,7 +108,7 @@ namespace SmartCard.PCSC.Native
             byte[] pbAtr = new byte[32];
             UInt32 pbAtrLen = 32;
             TESTRESULT(Native.SCardStatus(_card, handleDatabase, ref state, ref prot, ref length, pbAtr, ref pbAtrLen));
-            StringBuilder sbAtr = new StringBuilder((int)pbAtr.Length * 2);
+            StringBuilder sbAtr = new StringBuilder(pbAtr.Length * 2);
             // Each byte becomes two uppercase hex digits; bytes 0x3B 0x8F give "3B8F".
             for (int i = 0; i < (int)pbAtrLen; i++) sbAtr.AppendFormat("{0:X2}", pbAtr[i]);
             _atr = sbAtr.ToString();
@@ -150,7 +150,6 @@ namespace SmartCard.PCSC.Native
             byte[] byOutBuff = new byte[1024];
             int returned = 0;
             int input_length = input == null ? 0 : input.Length;
-            int buflen = byOutBuff.Length;
             TESTRESULT(Native.SCardControl(_card.Handle, ControlCode,
                 input, input_length,
                 byOutBuff, (uint)byOutBuff.Length, ref returned));
