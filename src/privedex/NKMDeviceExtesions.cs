@@ -14,14 +14,14 @@ namespace privedex
         {
             // Converts to 32-bit Unix seconds in little-endian byte order; any time zone offset in
             // date carries straight through.
-            double timeestamp = (date - new DateTime(1970, 1, 1)).TotalSeconds;
+            double timestamp = (date - new DateTime(1970, 1, 1)).TotalSeconds;
             // The format's argument order puts the low byte first. For example, 0x5F000000 is
             // written as 00 00 00 5F.
             return "{3:X2}{2:X2}{1:X2}{0:X2}".FormatArgs(
-                (byte)((int)timeestamp >> 24),
-                (byte)((int)timeestamp >> 16),
-                (byte)((int)timeestamp >> 8),
-                (byte)((int)timeestamp));
+                (byte)((int)timestamp >> 24),
+                (byte)((int)timestamp >> 16),
+                (byte)((int)timestamp >> 8),
+                (byte)((int)timestamp));
         }
     }
 }

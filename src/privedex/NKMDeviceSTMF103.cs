@@ -38,7 +38,7 @@ namespace privedex
         /// Two images count as equal when their ranges [0, 8] and their last bytes agree. Bytes
         /// between them are not compared.
         /// </summary>
-        private CompareArrays gncmp = (g1, g2) => { return g1[0, 8] == g2[0, 8] && g1[g1.Length - 1] == g2[g2.Length - 1]; };
+        private CompareArrays _same_configuration = (g1, g2) => { return g1[0, 8] == g2[0, 8] && g1[g1.Length - 1] == g2[g2.Length - 1]; };
         
         
         public NKMDeviceSTMF103(String serial_number, String port_name)
@@ -559,8 +559,8 @@ namespace privedex
             // SN is the range [8, 4] of the reply. It is set even when the result is false.
             SN = cmd.ResponceData[8, 4];
 
-            if (gncmp(cmd.ResponceData, native)) return false;
-            if (!gncmp(cmd.ResponceData, working)) return false;
+            if (_same_configuration(cmd.ResponceData, native)) return false;
+            if (!_same_configuration(cmd.ResponceData, working)) return false;
 
             return true;
         }

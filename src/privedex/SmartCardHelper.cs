@@ -102,7 +102,7 @@ namespace privedex
         {
             // This stays true on any early exit, so the finally block drops the card reference
             // unless a full read succeeded.
-            bool close_card_finaly  = true;
+            bool release_card       = true;
             try
             {
                 wcard.Card                = card;
@@ -136,7 +136,7 @@ namespace privedex
                 {
                     if (verified && !verification_tried)
                     {
-                        close_card_finaly   = false;
+                        release_card        = false;
                         return true;
                     }
                     wcard.EF_Identification = card.BinaryRead(0, 65);
@@ -192,7 +192,7 @@ namespace privedex
                 card.SelectEF("C208");
                 data                    = card.ReadASN1();
                 wcard.CACertificate     = new X509Certificate2((byte[])data);
-                close_card_finaly       = false;
+                release_card            = false;
             }
             catch
             {
@@ -205,7 +205,7 @@ namespace privedex
                 // With close_card the card is unpowered even on success, so callers that need the
                 // card afterwards must pass false.
                 if (close_card && wcard != null && wcard.Card != null) wcard.Card.Disconnect(SCARDDISPOSITION.UNPOWER_CARD);
-                if (close_card_finaly)
+                if (release_card)
                 {
                     wcard.Card = null;
                 }

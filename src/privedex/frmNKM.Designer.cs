@@ -244,7 +244,7 @@ namespace privedex {
             button3.Text = "Сохранить отчёт в формате PDF";
             button3.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             button3.UseVisualStyleBackColor = true;
-            button3.Click += this.OnButton_SaveNCMReport_AsWord;
+            button3.Click += this.OnButton_SaveNCMReport_AsPDF;
             // 
             // button2
             // 
@@ -587,7 +587,7 @@ namespace privedex {
             button4.Text = "Сохранить отчёт в формате PDF";
             button4.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             button4.UseVisualStyleBackColor = true;
-            button4.Click += this.OnButton_SaveCardReport_AsWord;
+            button4.Click += this.OnButton_SaveCardReport_AsPDF;
             // 
             // button5
             // 

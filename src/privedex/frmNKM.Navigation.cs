@@ -199,13 +199,13 @@ namespace privedex
                 }
                 while (_nav_test_started && cycle_counter < max_number_of_tests)
                 {
-                    double timeestamp = (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
+                    double timestamp = (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
                     // The request is 4 bytes of little-endian Unix time followed by the byte 01.
                     CByte utime       = string.Format("{3:X2}{2:X2}{1:X2}{0:X2}{4}",
-                        (byte)((int)timeestamp >> 24),
-                        (byte)((int)timeestamp >> 16),
-                        (byte)((int)timeestamp >> 8),
-                        (byte)((int)timeestamp),
+                        (byte)((int)timestamp >> 24),
+                        (byte)((int)timestamp >> 16),
+                        (byte)((int)timestamp >> 8),
+                        (byte)((int)timestamp),
                         "01");
                     try
                     {

@@ -8,7 +8,7 @@ namespace privedex
     public partial class frmNKM
         : Form
     {
-        private void OnButton_SaveNCMReport_AsWord(object sender, EventArgs e)
+        private void OnButton_SaveNCMReport_AsPDF(object sender, EventArgs e)
         {
             // Results are created on first use so the details dialog always has an object to fill
             // in.
@@ -56,7 +56,7 @@ namespace privedex
         /// Unlike the module report, this one has no details dialog; only the file name and date
         /// are filled in here.
         /// </summary>
-        private void OnButton_SaveCardReport_AsWord(object sender, EventArgs e)
+        private void OnButton_SaveCardReport_AsPDF(object sender, EventArgs e)
         {
             _save_pdf.FileName = StringExtensions
                 .FormatArgs(

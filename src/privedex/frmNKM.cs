@@ -71,14 +71,12 @@ namespace privedex
                     // after command has been reused for other requests.
                     CByte activationResult = 0;
 
-                    // Called with only a response-code check. Offsets 74 and 90 are taken as
-                    // 16-byte ASCII fields.
+                    // Called with only a response-code check. Offset 90 holds the module serial
+                    // as 16 ASCII bytes.
                     NKMCommand command = ExecuteCommand(device, NKMCommandType.ACTIVATION_DATA_NKM, 0);
                     if (command.ResponceCode == 0)
                     {
-                        string hwg_code = command.ResponceData[74, 16].ToString(Encoding.ASCII);
-                        string hwg_sn = command.ResponceData[90, 16].ToString(Encoding.ASCII);
-                        _nkm_results.SerialNumber = hwg_sn;
+                        _nkm_results.SerialNumber = command.ResponceData[90, 16].ToString(Encoding.ASCII);
                     }
                     else
                     {
@@ -456,10 +454,9 @@ namespace privedex
                     
                     // Проверяем работу навигационного модуля
 
-                    DialogResult dr = DialogResult.No;
                     // Shown on the UI thread. The navigation test runs only after an explicit Yes,
                     // because an antenna must be connected.
-                    dr = this.GetPropertyValueSafe(() => 
+                    DialogResult dr = this.GetPropertyValueSafe(() => 
                     	ReportQuestion("Выполнить проверку навигационного приемника?\r\nВНИМАНИЕ!!! Убедитесь что к НКМ подключена антенна.", 
                                        "Тестирование навигационного приемника",
                             MessageBoxButtons.YesNo));
@@ -512,23 +509,23 @@ namespace privedex
                                 {
                                     this.SetPropertyValueSafe(() =>
                                     {
-                                        DateTime loctime = DateTime.MinValue;
-                                        DateTime? loctime2 = null;
+                                        DateTime time = DateTime.MinValue;
+                                        DateTime? fix_time = null;
 
                                         // Only 0x95 can reach this point with a timestamp: bytes 1
                                         // to 6, read as hex digits, form yyMMddHHmmss. Any other
-                                        // code leaves loctime2 null, and there is nothing to compare.
+                                        // code leaves fix_time null, and there is nothing to compare.
                                         if ((command.ResponceData[0] == 0x95 || command.ResponceData[0] == 0xA6) &&
-                                            DateTime.TryParseExact(command.ResponceData[1, 6].ToHexString(), "yyMMddHHmmss", null, DateTimeStyles.None, out loctime))
+                                            DateTime.TryParseExact(command.ResponceData[1, 6].ToHexString(), "yyMMddHHmmss", null, DateTimeStyles.None, out time))
                                             {
-                                                loctime2 = loctime;
+                                                fix_time = time;
                                             }
 
                                         // A receiver time 10 minutes or more away from the device
                                         // clock, in either direction, turns the battery row red,
                                         // even when the earlier 5-minute check passed.
-                                        if (loctime2.HasValue && dev_date != DateTime.MinValue &&
-                                            (((loctime2.Value - dev_date).TotalMinutes <= -10) || ((loctime2.Value - dev_date).TotalMinutes >= 10)))
+                                        if (fix_time.HasValue && dev_date != DateTime.MinValue &&
+                                            (((fix_time.Value - dev_date).TotalMinutes <= -10) || ((fix_time.Value - dev_date).TotalMinutes >= 10)))
                                         {
                                             labelInfo5.Text = "Неисправность батареи резервного питания или кварца 32768";
                                             stiBox5.BackColor = Color.Red;
@@ -611,7 +608,7 @@ namespace privedex
                             this,
                             ref mngr,
                             this,
-                            (byte)((activatedModule) ? 0 : 2),
+                            (byte)(activatedModule ? 0 : 2),
                             false,
                             "",
                             false
@@ -649,13 +646,9 @@ namespace privedex
                             return;
                         }
 
-                        StringAction sa = () =>
-                            {
-                                return get_pin.Password;
-                            };
                         // The PIN is passed as a delegate, so it is read only when the helper asks
                         // for it.
-                        SmartCardHelper.GetIsCardValid(tachCard.Card, ref tachCard, 0, false, sa);
+                        SmartCardHelper.GetIsCardValid(tachCard.Card, ref tachCard, 0, false, () => get_pin.Password);
 
                         try
                         {
@@ -687,7 +680,7 @@ namespace privedex
                         CByte records = 0;
                         try
                         {
-                            CByte insert_indicator = 0;
+                            CByte insert_indicator;
                             // insert_indicator is returned alongside the record and is put at the
                             // front of every later card-related device command.
                             records = BuildvuCardIWRecord(tachCard, get_pin.Password, out insert_indicator, false);
@@ -810,8 +803,8 @@ namespace privedex
                                         return;
                                     }
 
-                                    CByte unvDev_cert = command.ResponceData;
-                                    SmartCardHelper.ExecuteChain(tachCard.Card, "00 2A 00 AE", unvDev_cert, 240, null, 0x0000, 0x9000);
+                                    CByte module_cert = command.ResponceData;
+                                    SmartCardHelper.ExecuteChain(tachCard.Card, "00 2A 00 AE", module_cert, 240, null, 0x0000, 0x9000);
                                     SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 22 C1 B6", "83 10" + keys[0, 16]);
                                 }
                                 catch (Exception)
@@ -837,8 +830,8 @@ namespace privedex
                                         return;
                                     }
 
-                                    CByte caDev_cert = command.ResponceData;
-                                    SmartCardHelper.ExecuteChain(tachCard.Card, "00 2A 00 AE", caDev_cert, 240, null, 0x0000, 0x9000);
+                                    CByte module_ca_cert = command.ResponceData;
+                                    SmartCardHelper.ExecuteChain(tachCard.Card, "00 2A 00 AE", module_ca_cert, 240, null, 0x0000, 0x9000);
                                     SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 22 C1 B6", "83 10" + keys[16, 16]);
 
                                     command = ExecuteCommand(device, NKMCommandType.GET_CERTIFICATE, "01");
@@ -856,16 +849,16 @@ namespace privedex
                                         return;
                                     }
 
-                                    CByte unvDev_cert = command.ResponceData;
-                                    SmartCardHelper.ExecuteChain(tachCard.Card, "00 2A 00 AE", unvDev_cert, 240, null, 0x0000, 0x9000);
+                                    CByte module_cert = command.ResponceData;
+                                    SmartCardHelper.ExecuteChain(tachCard.Card, "00 2A 00 AE", module_cert, 240, null, 0x0000, 0x9000);
                                     SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 22 C1 B6", "83 10" + keys[0, 16]);
                                 }
                             }
 
                             // запрашиваем задачу у НКМ
-                            CByte task = SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 84 00 00", 0, 16);
+                            CByte challenge = SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 84 00 00", 0, 16);
 
-                            command = ExecuteCommand(device, NKMCommandType.INTERNAL_AUTHENTICATE, insert_indicator + task);
+                            command = ExecuteCommand(device, NKMCommandType.INTERNAL_AUTHENTICATE, insert_indicator + challenge);
                             if (command.ResponceCode != 0)
                             {
                                 _nkm_results.LastException += "'43'=R:" + command.ResponceCode.ToString("X2") + "\r\n";
@@ -879,13 +872,13 @@ namespace privedex
                                 this.BeginInvoke(done);
                                 return;
                             }
-                            CByte modules_answer = command.ResponceData;
+                            CByte module_answer = command.ResponceData;
 
                             // отсылаем ответ в карту
-                            CByte modules_answer_remodulate = SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 82 00 00", modules_answer);
+                            CByte card_answer = SmartCardHelper.ExecuteAPDU(tachCard.Card, "00 82 00 00", module_answer);
 
                             // аутентификация в карте
-                            command = ExecuteCommand(device, NKMCommandType.EXTERNAL_AUTHENTICATE, insert_indicator + modules_answer_remodulate);
+                            command = ExecuteCommand(device, NKMCommandType.EXTERNAL_AUTHENTICATE, insert_indicator + card_answer);
                             if (command.ResponceCode != 0)
                             {
                                 _nkm_results.LastException += "'44'=R:" + command.ResponceCode.ToString("X2") + "\r\n";
