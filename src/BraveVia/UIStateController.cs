@@ -52,8 +52,7 @@ namespace BraveVia
                     throw new ArgumentException("The complex state with specified name already exists.");
                 }
             }
-            UISComplexItem item1 = new UISComplexItem(name, names);
-            this._complex_items.Add(item1);
+            this._complex_items.Add(new UISComplexItem(name, names));
         }
 
         protected bool IsStateExists(string name)

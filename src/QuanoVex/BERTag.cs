@@ -24,7 +24,6 @@ namespace QuanoVex
         {
             _offset = index;
             int i = 1;
-            int x = 1;
             bool more = raw_data[index].GetBitRange(0, 4) == 31;
             while (more && i <= 8)
             {
@@ -33,10 +32,10 @@ namespace QuanoVex
                 if (index + i >= raw_data.Length)
                     throw new BERException("Неверные данные BER-TLV. Ошибка получение заголовка объекта.");
                 more = raw_data[index + i].GetBitState(7);
-                i++; x++;
+                i++;
             }
             RawValue = raw_data.GetRange(index, i);
-            index += x;
+            index += i;
         }
 
         /// <summary>
@@ -77,7 +76,7 @@ namespace QuanoVex
         //Битовая длина идентификатора
         public int BitLength
         {
-            get { return (PackedValue).GetBitLength(); }
+            get { return PackedValue.GetBitLength(); }
         }
 
         //Значение идентификатора
@@ -122,7 +121,7 @@ namespace QuanoVex
                     // bytes are 81 01.
                     for (int i = data.Length - 1; i > 0; i--)
                     {
-                        data[i] = (byte)(value).GetBitRange(k, k + 6);
+                        data[i] = (byte)value.GetBitRange(k, k + 6);
                         k += 7;
                         if (i < data.Length - 1)
                             data[i] = data[i].SetBitState(7, true);
@@ -170,7 +169,7 @@ namespace QuanoVex
         }
 
         public BERObject Owner { get; set; }
-        public QuanoVex.CByte RawValue { get; set; }
+        public CByte RawValue { get; set; }
         public int Offset
         {
             get { return _offset; }

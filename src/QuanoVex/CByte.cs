@@ -68,7 +68,7 @@ namespace QuanoVex
             {
                 // Line breaks, tabs and spaces are stripped before parsing, so they can be used
                 // for layout.
-                var ber = (value.Replace(Environment.NewLine, "").Replace("\t", "").Replace(" ", "")).Substring(4);
+                var ber = value.Replace(Environment.NewLine, "").Replace("\t", "").Replace(" ", "").Substring(4);
                 int open_tags = ber.ToCharArray().Where(c => c == '{').Count();
                 int close_tags = ber.ToCharArray().Where(c => c == '}').Count();
                 // Only the brace counts are compared, not their nesting.

@@ -600,7 +600,7 @@ namespace privedex
 
                     nkmCommand.Execute(max_timeout);
 
-                    switch ((STMF103ErrorType)(nkmCommand.ResponceCode))
+                    switch ((STMF103ErrorType)nkmCommand.ResponceCode)
                     {
                         case STMF103ErrorType.NO_ERROR: return nkmCommand.ResponceData;
                         case STMF103ErrorType.I2C_DEVICE_NOT_RESPONDING:
@@ -636,7 +636,7 @@ namespace privedex
 
                     nkmCommand.Execute(max_timeout);
 
-                    switch ((STMF103ErrorType)(nkmCommand.ResponceCode))
+                    switch ((STMF103ErrorType)nkmCommand.ResponceCode)
                     {
                         case STMF103ErrorType.NO_ERROR: return nkmCommand;
                         case STMF103ErrorType.I2C_DEVICE_NOT_RESPONDING:

@@ -271,7 +271,7 @@ namespace privedex
                                 // trimmed.
                                 string strCertCA = cert.SerialNumber.ToUpper().Trim(new char[] { ' ' });
 
-                                if (strCertCA != ("7A28902B"))
+                                if (strCertCA != "7A28902B")
                                 {
                                     this.SetPropertyValueSafe(() =>
                                         {

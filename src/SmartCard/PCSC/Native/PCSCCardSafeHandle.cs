@@ -8,7 +8,7 @@ namespace SmartCard.PCSC.Native
 	/// </summary>
 	public class PCSCCardSafeHandle : SafeHandle
 	{
-		private SCARDDISPOSITION _dispostion = SCARDDISPOSITION.UNPOWER_CARD;
+		private SCARDDISPOSITION _disposition = SCARDDISPOSITION.UNPOWER_CARD;
 
 		public PCSCCardSafeHandle(IntPtr handle, bool ownsHandle) : base(handle, ownsHandle)
 		{
@@ -21,14 +21,14 @@ namespace SmartCard.PCSC.Native
 
 		public SCARDDISPOSITION Disposition
 		{
-			get { return _dispostion; }
-			set { _dispostion = value; }
+			get { return _disposition; }
+			set { _disposition = value; }
 		}
 
 		protected override bool ReleaseHandle()
 		{
 			// Disconnects the card with the stored disposition.
-			return Native.SCardDisconnect(handle, (UInt32)_dispostion) == 0;
+			return Native.SCardDisconnect(handle, (UInt32)_disposition) == 0;
 		}
 
 		public IntPtr Handle

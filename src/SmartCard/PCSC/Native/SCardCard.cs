@@ -209,7 +209,7 @@ namespace SmartCard.PCSC.Native
             {
                 // Lc is written high byte first; LcEx 300 gives 0x01 0x2C.
                 request[n] = (byte)((command.LcEx & 0xFF00) >> 8); n++;
-                request[n] = (byte)((command.LcEx & 0x00FF)); n++;
+                request[n] = (byte)(command.LcEx & 0x00FF); n++;
                 Array.Copy(command.Data, 0, request, n, Lc);
                 n += Lc;
             }
@@ -218,7 +218,7 @@ namespace SmartCard.PCSC.Native
             {
                 // Le is written high byte first; Le 512 gives 0x02 0x00.
                 request[n] = (byte)((command.Le & 0xFF00) >> 8); n++;
-                request[n] = (byte)((command.Le & 0x00FF)); n++;
+                request[n] = (byte)(command.Le & 0x00FF); n++;
             }
 
             Native.SCARD_IO_REQUEST pioSendRequest = new Native.SCARD_IO_REQUEST(_activeProtocol);
