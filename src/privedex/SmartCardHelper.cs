@@ -35,35 +35,35 @@ namespace privedex
                 // fresh reader list.
                 manager.ReleaseContext();
                 manager.EstablishContext(READERSCONTEXTSCOPE.SCOPE_USER);
-                foreach (ISCard itr in manager)
+                foreach (ISCard reader in manager)
                 {
                     try
                     {
                         // A reader that fails to connect or parse throws into the empty catch
                         // below, and the search moves on to the next reader.
-                        itr.Connect(SCARDSHAREMODE.SHARE_SHARED, SCARDPROTOCOL.PROTOCOL_T0);
-                        CByte atr                      = itr.Atr;
+                        reader.Connect(SCARDSHAREMODE.SHARE_SHARED, SCARDPROTOCOL.PROTOCOL_T0);
+                        CByte atr                      = reader.Atr;
                         string country = null, issuer = null, year = null, serial = null;
                         // Only cards whose ATR parses with country, issuer, year and serial are
                         // treated as candidate cards.
-                        if (!string.IsNullOrEmpty(itr.Atr) && ATRHelper.ParseATR(atr, ref country, ref issuer, ref year, ref serial))
+                        if (!string.IsNullOrEmpty(reader.Atr) && ATRHelper.ParseATR(atr, ref country, ref issuer, ref year, ref serial))
                         {
-                            card                    = itr;
+                            card                    = reader;
                             if (pin) 
                             {
-                                Action<string> mess = delegate(string message)
+                                Action<string> report_error = delegate(string message)
                                 {
                                     window.ReportError(message, "Ошибка");
                                 };
                                 try
                                 {                                    
-                                    itr.Verify(value);
+                                    reader.Verify(value);
                                 }
                                 catch (Exception ex)
                                 {
                                     // A failed PIN stops the whole search at once, because
                                     // retrying on other readers could use up more attempts.
-                                    window.BeginInvoke(mess, "Error verifing card PIN: {0}".FormatArgs(ex.Message));
+                                    window.BeginInvoke(report_error, "Error verifing card PIN: {0}".FormatArgs(ex.Message));
                                     manager.ReleaseContext();
                                     return null;
                                 }
