@@ -70,7 +70,8 @@ namespace privedex
 
         /// <summary>
         /// Runs the operation on a worker thread with the device opened (and powered up) and the
-        /// splash shown; an exception is reported, and the device is closed at the end.
+        /// splash shown; an exception is reported, and the device is closed at the end. completed
+        /// runs last on the UI thread, also when no device is found.
         /// </summary>
         private void PerformDeviceOperation(Action<NKMDeviceSTMF103, DeviceOperartionSplash> operation, bool open_device, bool power_up, Action completed)
         {
@@ -78,7 +79,8 @@ namespace privedex
             if (device == null)
             {
                 ReportError("Устройство сопряжения не найдено.", "Ошибка");
-                _cb_type.Enabled = _cb_speed.Enabled = true;
+                if (completed != null)
+                    completed();
                 return;
             }
             var splash = new DeviceOperartionSplash(this);

@@ -45,8 +45,8 @@ namespace privedex
            labelInfo12.Text = "...";
            stiBox12.BackColor = Color.Transparent;
 
-           // The selectors stay locked until done runs. It is also the operation's completed
-           // callback, so it runs after every exit, a thrown error included.
+           // The selectors stay locked until done runs. It is the operation's completed
+           // callback, so it runs once after every exit, a thrown error included.
            _cb_type.Enabled = false;
            _cb_speed.Enabled = false;
 
@@ -582,8 +582,6 @@ namespace privedex
                                 stiBox6.BackColor = Color.Yellow;
                                 _nkm_results.CardAuthentication = labelInfo6.Text;
                             });
-
-                        this.BeginInvoke(done);
                     }
                     else
                     {
@@ -596,7 +594,6 @@ namespace privedex
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
                             
-                            this.BeginInvoke(done);
                             return;
                         }
 
@@ -623,7 +620,6 @@ namespace privedex
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
                             
-                            this.BeginInvoke(done);
                             return;
                         }
 
@@ -642,7 +638,6 @@ namespace privedex
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
                         
-                            this.BeginInvoke(done);
                             return;
                         }
 
@@ -666,7 +661,6 @@ namespace privedex
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
 
-                            this.BeginInvoke(done);
                             return;
                         }
 
@@ -696,7 +690,6 @@ namespace privedex
                                     stiBox6.BackColor = Color.Red;
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
-                                this.BeginInvoke(done);
                                 return;
                             }
 
@@ -731,7 +724,6 @@ namespace privedex
                                         stiBox6.BackColor = Color.Red;
                                         _nkm_results.CardAuthentication = labelInfo6.Text;
                                     });
-                                    this.BeginInvoke(done);
                                     return;
                                 }
                             }
@@ -752,7 +744,6 @@ namespace privedex
                                     stiBox6.BackColor = Color.Red;
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
-                                this.BeginInvoke(done);
                                 return;
                             }
 
@@ -768,7 +759,6 @@ namespace privedex
                                     stiBox6.BackColor = Color.Red;
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
-                                this.BeginInvoke(done);
                                 return;
                             }
 
@@ -799,7 +789,6 @@ namespace privedex
                                             stiBox6.BackColor = Color.Red;
                                             _nkm_results.CardAuthentication = labelInfo6.Text;
                                         });
-                                        this.BeginInvoke(done);
                                         return;
                                     }
 
@@ -826,7 +815,6 @@ namespace privedex
                                             stiBox6.BackColor = Color.Red;
                                             _nkm_results.CardAuthentication = labelInfo6.Text;
                                         });
-                                        this.BeginInvoke(done);
                                         return;
                                     }
 
@@ -845,7 +833,6 @@ namespace privedex
                                             stiBox6.BackColor = Color.Red;
                                             _nkm_results.CardAuthentication = labelInfo6.Text;
                                         });
-                                        this.BeginInvoke(done);
                                         return;
                                     }
 
@@ -869,7 +856,6 @@ namespace privedex
                                     stiBox6.BackColor = Color.Red;
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
-                                this.BeginInvoke(done);
                                 return;
                             }
                             CByte module_answer = command.ResponceData;
@@ -889,7 +875,6 @@ namespace privedex
                                     stiBox6.BackColor = Color.Red;
                                     _nkm_results.CardAuthentication = labelInfo6.Text;
                                 });
-                                this.BeginInvoke(done);
                                 return;
                             }
                             else
@@ -933,10 +918,6 @@ namespace privedex
                             // the error reports.
                             tachCard.Disconnect();
                         }
-
-                        // Reached only after the try completes or its catch handles an error.
-                        // Every earlier return posts done itself.
-                        this.BeginInvoke(done);
                     }
             	},
             	true,
